@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using TMPro;
-using UnityEngine.SceneManagement;
 
 public class playManager : MonoBehaviour
 {
@@ -3727,9 +3726,8 @@ public class playManager : MonoBehaviour
 
 					// Then try for proper down play
 					if (downIndex == 4) {
-						// On 4th down the AI kicks a field goal when in range, otherwise it punts.
-						// best_index_playbook is computed for the go-for-it case but not assigned
-						// here.
+						// On 4th down the AI kicks a field goal when in range, otherwise it punts,
+						// unless it is behind in a 4th-quarter hurry-up and goes for it.
 						if (enableFieldGoal) {
 							currentAIplayIndex = 201;
 						} else {
@@ -3740,6 +3738,7 @@ public class playManager : MonoBehaviour
 							if (best_index_playbook == 1000) {
 								best_index_playbook = randomPassPlay ();
 							}
+							currentAIplayIndex = best_index_playbook;
 							print ("going for it 4th down, best long yards plays only");
 						} // end of if
 					} else if (downIndex == 3) {

@@ -2,7 +2,6 @@ using UnityEngine;
 using TMPro;
 using UnityEngine.UI;
 
-using UnityEngine.Purchasing;
 using UnityEngine.Advertisements;
 
 public class playMenu : MonoBehaviour {

@@ -312,8 +312,8 @@ public partial class playerControl : MonoBehaviour {
 				// qbs adjust their depth from the first_down to 4th_down -- when the ball is closer to the goalline, they
 				// reduce the backstop to fit the need of a completion
 				
-				// let's use the scrimmageLine's ref and distance to endZoneZ for an inverse scale on the depth
-				float distToEZ = endZoneZ - scrimmageLine.position.z; //  varies by position if first down or say 4th down on 1 yard line
+				// let's use the scrimmageLine's ref and distance to -endZoneZ, the goal the AI attacks, for an inverse scale on the depth
+				float distToEZ = scrimmageLine.position.z + endZoneZ; //  varies by position if first down or say 4th down on 1 yard line
 				distToEZ = Mathf.Clamp(distToEZ/10f, 0f, 1f);
 				// Shortens the drop depth near the goal. With 5 units to go, 5/10 = 0.5 and the
 				// backstop is scaled by 0.75. At 10 or more units the backstop is unchanged, and

@@ -538,7 +538,7 @@ public partial class playerControl : MonoBehaviour {
 
 							if (deepestZ < targetDistZ) {
 								targetPlayerIndex = i;
-								targetPlayer = playManagerScript.playersA[(targetPlayerIndex - 1)];
+								targetPlayer = playManagerScript.playersB[(targetPlayerIndex - 1)];
 								targetPlayerTrans = targetPlayer.transform;
 							}
 						}

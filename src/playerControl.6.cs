@@ -248,7 +248,7 @@ public partial class playerControl : MonoBehaviour {
     /// then lifts it by goalHeight to give the pass target.
     /// </summary>
     Vector3 getThrowInFront(Vector3 charPos, Vector3 charVelocity, float dist, float timeTil, float goalHeight) {
-        Vector3 closeTarget = new Vector3(charVelocity.x * dist, 0.0f, charVelocity.y * dist);
+        Vector3 closeTarget = new Vector3(charVelocity.x * dist, 0.0f, charVelocity.z * dist);
         Vector3 farTarget = new Vector3(charVelocity.x * ballTimeInAirGoal, 0.0f, charVelocity.z * ballTimeInAirGoal);
         Vector3 passPosition = new Vector3(charPos.x, charPos.y + goalHeight, charPos.z);
         passPosition += farTarget;
