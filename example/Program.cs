@@ -7,5 +7,7 @@ public static class Program
 	{
 		Random.InitState(7);
 		MenuScenes.Run();
+		TeamScenes.Run();
+		MatchStart.Run();
 	}
 }

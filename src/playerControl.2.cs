@@ -1654,4 +1654,83 @@ public partial class playerControl : MonoBehaviour {
 			}
 		}
 	}
+
+	/// <summary>
+	/// Sends the ball from the foot toward target. power is the meter's fill (0 to about 1), so
+	/// the ball lands that share of the way to the target: at 0.8 a 60 unit target lands 48 units
+	/// out. A punt goes up higher and spirals; the field goal gets its spin later from needSpiral.
+	/// </summary>
+	private void kickBall (float power, Vector3 target, bool isPunt) {
+		//detach ball from the hand, the holder or the tee
+		football.transform.parent = null;
+		Vector3 kickPosition = footballTransform.position;
+		Vector3 ballLandPos = new Vector3 (kickPosition.x + (target.x - kickPosition.x) * power, 0.1f, kickPosition.z + (target.z - kickPosition.z) * power);
+		float kickDist = Vector3.Distance (new Vector3 (ballLandPos.x, 0, ballLandPos.z), new Vector3 (kickPosition.x, 0, kickPosition.z));
+		// A 45 degree kick covers kickDist in sqrt(2d/g) seconds, about 3.5 s for 60 units; a punt
+		// hangs 1.25 times longer on a steeper arc.
+		float kickTime = Mathf.Sqrt (2f * kickDist / 9.81f);
+		if (isPunt) {
+			kickTime = 1.25f * kickTime;
+		}
+		// The same 0.3 s floor as a pass, so a meter stopped near 0 gives no division by zero.
+		kickTime = Mathf.Clamp (kickTime, 0.3f, 100f);
+		float newVelX = (ballLandPos.x - kickPosition.x) / kickTime;
+		float newVelZ = (ballLandPos.z - kickPosition.z) / kickTime;
+		float displaceY = kickPosition.y - ballLandPos.y;
+		//y velocity for projectile
+		float extVelY = (-displaceY - (-9.81f * (kickTime * kickTime) / 2f)) / kickTime;
+		footballControl fControl = football.GetComponent<footballControl> ();
+		fControl.resetDrag ();
+		//physics
+		footballRbody.isKinematic = false;
+		footballRbody.velocity = new Vector3 (newVelX, extVelY, newVelZ);
+		if (isPunt) {
+			footballRbody.maxAngularVelocity = 100f;
+			footballRbody.AddRelativeTorque (new Vector3 (0, 0, -7f));
+		}
+		myFSM.Fsm.Event (kickSound);
+		whoTouchedIt ();
+		playManagerScript.ballUpForGrabs (footballTransform.position, ballLandPos, kickTime, false, false, false, false);
+	} // end of kickBall
+
+	/// <summary>
+	/// The AI's stand-in for the kick meter: a fill from its kicking skill, higher on harder
+	/// levels, where a well timed user tap gets about 1. Example: level 1 with skill 0.5 gives
+	/// 0.95, give or take 0.05.
+	/// </summary>
+	private float get_ai_kick_pow () {
+		float minPow = 1f;
+		float maxPow = 1f;
+		switch (levelOfDiff) {
+		case 0:
+			minPow = 0.85f;
+			maxPow = 0.95f;
+			break;
+		case 1:
+			minPow = 0.9f;
+			maxPow = 1f;
+			break;
+		case 2:
+			minPow = 0.95f;
+			maxPow = 1f;
+			break;
+		}
+		float kickPow = Mathf.Lerp (minPow, maxPow, kickingSkill_pct);
+		kickPow = kickPow + Random.Range (-0.05f, 0.05f);
+		return kickPow;
+	} // end of get_ai_kick_pow
+
+	/// <summary>
+	/// Shows the breath and lets Update cycle it again. The timer is left alone so players keep
+	/// breathing out of step.
+	/// </summary>
+	public void startColdBreath () {
+		if (isCold) {
+			coldBreathPS.gameObject.SetActive (true);
+			coldBreathPS.Play ();
+			breathOn = true;
+			allowColdBreath = true;
+			softStopBreath = false;
+		}
+	} // end of startColdBreath
 }

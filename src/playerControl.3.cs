@@ -833,6 +833,17 @@ public partial class playerControl : MonoBehaviour
     }
 }
 
+/// <summary>
+/// Called on the tackler when the carrier goes down. The tackle is cut to the same short 0.6
+/// blend an almost-tackle ends with, so the tackler goes down with the carrier instead of
+/// playing out a full dive or standing tackle.
+/// </summary>
+public void shortenTackle()
+{
+  tackBlend = 0.6f;
+  anim.SetFloat(tackleBlend, tackBlend);
+} // end of shortenTackle
+
 
 
 void OnTriggerEnter(Collider waypoint)

@@ -425,6 +425,14 @@ public partial class playerControl : MonoBehaviour {
 		float speedFactor = Mathf.Lerp(1f, 1.4f, receiveSkill_pct);
 		anim.SetFloat(openBoostParameter, speedFactor);
 	}
+	
+	/// <summary>
+	/// Better rushers spin faster: x1 at skill 0 up to x1.4 at skill 1.
+	/// </summary>
+	private void setSpinSpeed(){
+		float spinSpeed = Mathf.Lerp(1f, 1.4f, rushingSkill_pct);
+		anim.SetFloat(spinSpdParameter, spinSpeed);
+	} // end of setSpinSpeed
 
 	public void ballAwayNow(){
 		ballUpForGrabs = true;
@@ -649,6 +657,64 @@ public partial class playerControl : MonoBehaviour {
 			get_ai_kickoff_target();
 		}
 	}
+	
+	/***********************************************************/
+	/*** AIpunt, AIfg and the AI kickoff: the AI kicker's target and angle, set as the user's ***/
+	/*** stick sets them before the snap. The AI faces -z, so it kicks toward -z and its left is +x. ***/
+	private void get_ai_punt_target(){
+		float maxDist = Mathf.Lerp(55 * mPerYd, 70 * mPerYd, kickingSkill_pct);
+		// A random stick of up to half way to either side, instead of the user's input.
+		float aimX = Random.Range(-0.5f, 0.5f);
+		kickTargetPos = new Vector3(transform.position.x + ((aimX * 1.25f) * sidelineX), 0, transform.position.z - maxDist);
+		// Unsigned like the user's angle; a target to +x is on the AI's left, so it is negated.
+		angToKick = Vector3.Angle(transform.forward, kickTargetPos - transform.position + new Vector3(0, 0, -3.36f));
+		if(kickTargetPos.x > transform.position.x){
+			angToKick = -angToKick;
+		}
+	} // end of get_ai_punt_target
+	
+	private void get_ai_fg_target(){
+		float maxDist = Mathf.Lerp(65 * mPerYd, 80 * mPerYd, kickingSkill_pct);
+		// Aims between the uprights at the back of the end zone, up to 1.5 off the middle, and
+		// carries on past them to maxDist.
+		Vector3 kickFrom = new Vector3(transform.position.x, 0, transform.position.z);
+		Vector3 goalPos = new Vector3(Random.Range(-1.5f, 1.5f), 0, -farendzoneZ);
+		kickTargetPos = kickFrom + maxDist * Vector3.Normalize(goalPos - kickFrom);
+		// Unsigned like the user's angle; a target to +x is on the AI's left, so it is negated.
+		angToKick = Vector3.Angle(transform.forward, kickTargetPos - transform.position + new Vector3(0, 0, -3.36f));
+		if(kickTargetPos.x > transform.position.x){
+			angToKick = -angToKick;
+		}
+	} // end of get_ai_fg_target
+	
+	private void get_ai_kickoff_target(){
+		float maxDist = 73 * mPerYd;
+		float aimX = Random.Range(-0.5f, 0.5f);
+		kickTargetPos = new Vector3(transform.position.x + ((aimX * 1.18f) * sidelineX), 0, transform.position.z - maxDist);
+		// Unsigned like the user's angle; a target to +x is on the AI's left, so it is negated.
+		angToKick = Vector3.Angle(transform.forward, kickTargetPos - transform.position + new Vector3(0, 0, -3.36f));
+		if(kickTargetPos.x > transform.position.x){
+			angToKick = -angToKick;
+		}
+	} // end of get_ai_kickoff_target
+	
+	public void beginPlacehold(){ // the field goal holder kneels for the snap
+		anim.SetBool(placeholdParameter, true);
+	} // end of beginPlacehold
+	
+	public void endPlacehold(){
+		anim.SetBool(placeholdParameter, false);
+	} // end of endPlacehold
+	
+	private void ballColliderOn(){
+		CapsuleCollider ballCollider = football.GetComponent<CapsuleCollider>();
+		ballCollider.enabled = true;
+	} // end of ballColliderOn
+	
+	private void ballColliderOff(){
+		CapsuleCollider ballCollider = football.GetComponent<CapsuleCollider>();
+		ballCollider.enabled = false;
+	} // end of ballColliderOff
 	
 	public void playisDead(bool adjustReaction){
 		// the adjustReaction bool tells whether or not to cause

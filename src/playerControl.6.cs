@@ -1324,6 +1324,97 @@ public partial class playerControl : MonoBehaviour {
     }
 
     /// <summary>
+    /// Called by playManager on every player before forceIdle when a play is set up. It clears
+    /// what the last play left behind: tackle and block state, the animator, a knocked-off
+    /// helmet, the kick and pass states, the ball flags, the route and the roles that the setup
+    /// only ever sets to true, so the setup that follows starts from a clean player.
+    /// </summary>
+    public void fullResetPlayer() {
+        clearTackleAndBlock();
+        goTackle = false;
+        initializeAnimator();
+        if (helmetOff == true) {
+            putOnHelmet();
+        }
+
+        //kicks and passes
+        passNormal = false;
+        puntNormal = false;
+        koNormal = false;
+        fgNormal = false;
+        longSnap = false;
+        needSpiral = false;
+        gotBallInfo = false;
+        kickoffSignal = false;
+        ballReleased = false;
+        pitchNormal = false;
+        pitching = false;
+
+        //ball and carrier
+        iHaveBall = false;
+        ballAway = false;
+        justCaught = false;
+        imTheRec = false;
+        imTheRusher = false;
+        throwingTo = false;
+        canReachBall = false;
+        checkReachBall = false;
+        needIKblend = false;
+        getOpen = false;
+        intercepted = false;
+        preventReaction = false;
+        pastLineSignal = false;
+        steppedInBounds = false;
+        cheerIndex = 0;
+        comboMult = 0;
+        comboTimer = 0.0f;
+        reactionIndex = 0;
+        reacting = false;
+
+        //moves
+        startJump = false;
+        jumping = false;
+        startSpin = false;
+        spinMove = false;
+        startDiveRoll = false;
+        diveRoll = false;
+        avoidedTackle = false;
+        stiffArm = false;
+        stiffArmCooldown = false;
+        bounceOut = false;
+
+        //route and roles
+        currentWaypoint = 0;
+        useWaypoints = false;
+        holdPosition = false;
+        qbDropTimer = 0.0f;
+        got_qb_avoids = false;
+        requireFinal_wp = false;
+        needHandoff = false;
+        needHandoffIK = false;
+        handoffToMe = false;
+        handedOff = false;
+        isRunningBack = false;
+        isBlocker = false;
+        allBlock = false;
+        dropBack = false;
+        useSpecial = false;
+        isZonePosition = false;
+        isKickoff = false;
+        isKickReturn = false;
+        canMoveLine = false;
+        manToMan = false;
+        blitzing = false;
+        zone = false;
+        isCorner = false;
+        isLineman = false;
+        isSafety = false;
+        isMiddleLB = false;
+        cover_qb = false;
+        cover_rb = false;
+    } // end of fullResetPlayer
+
+    /// <summary>
     /// Checks are ordered. Being down or tackling wins first, then a low, moving head. Only after
     /// those do block or knockback states count, and they leave getUp false.
     /// </summary>

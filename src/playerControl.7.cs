@@ -769,6 +769,52 @@ public partial class playerControl : MonoBehaviour {
 		}
 	}
 
+	/// <summary>
+	/// Style points, for the user's team only. The points, cut by ptReduce, go into the play's
+	/// newPoints; a combo also hands comboMult to playManager, which multiplies the play's points
+	/// by it at the whistle. A popup over the player shows them: with ptReduce 0.4 a 1000 point
+	/// tackle reads "+400", and a 100 point spin on the third combo reads "+40\ncombo 3".
+	/// </summary>
+	public void scored(int points, bool combo){
+		if (isUserTeam) {
+			int newPts = Mathf.RoundToInt (points * ptReduce);
+			playManagerScript.newPoints += newPts;
+			string ptsText = "+" + newPts;
+			if (combo) {
+				playManagerScript.comboMult = comboMult;
+				ptsText = ptsText + comboX + comboMult;
+			}
+			// Popups take turns over four spots around the head so quick scores don't stack.
+			scoreQuadrant = (scoreQuadrant + 1) % 4;
+			Vector3 popPos = headTransform.position;
+			if (scoreQuadrant == 0) {
+				popPos = popPos + new Vector3 (-0.5f, 0.5f, 0f);
+			} else if (scoreQuadrant == 1) {
+				popPos = popPos + new Vector3 (0.5f, 0.5f, 0f);
+			} else if (scoreQuadrant == 2) {
+				popPos = popPos + new Vector3 (-0.5f, 1f, 0f);
+			} else {
+				popPos = popPos + new Vector3 (0.5f, 1f, 0f);
+			}
+			GameObject scoreCanvas = Instantiate (Resources.Load (scoreCanvasPrefab), popPos, Quaternion.identity) as GameObject;
+			PlayMakerFSM scoreFSM = scoreCanvas.GetComponent<PlayMakerFSM> ();
+			scoreFSM.FsmVariables.GetFsmString (textToShow).Value = ptsText;
+			scoreFSM.Fsm.Event (moveNfade);
+		}
+	} // end of scored
+
+	/// <summary>
+	/// Starts the jump meter under a user's dive roll into the end zone. It measures from the goal
+	/// line at endZoneZ and sits on the side away from the roll; checkReactionBegan banks its
+	/// points.
+	/// </summary>
+	private void makeJumpMeter(bool diveLeft){
+		GameObject jmParent = GameObject.FindWithTag (jumpMeterParent);
+		jmScript = jmParent.GetComponentInChildren<jumpMeter> ();
+		jmScript.enableMeter (transform, diveLeft, endZoneZ);
+		jumpMeterOn = true;
+	} // end of makeJumpMeter
+
 	private void checkForSack(){
 		if (isUserTeam) {
 			// The cheer plays when the QB is stopped behind the line of scrimmage.

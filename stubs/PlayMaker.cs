@@ -22,7 +22,7 @@ namespace HutongGames.PlayMaker
 
 	public class FsmVariables
 	{
-		readonly Dictionary<string, object> vars = new Dictionary<string, object>();
+		internal Dictionary<string, object> vars = new Dictionary<string, object>();
 		T Get<T>(string name) where T : new()
 		{
 			if (!vars.TryGetValue(name, out var v)) vars[name] = v = new T();
@@ -41,4 +41,19 @@ public class PlayMakerFSM : MonoBehaviour
 	public string FsmName = "FSM";
 	public Fsm Fsm = new Fsm();
 	public FsmVariables FsmVariables = new FsmVariables();
+
+	// A copy made by Instantiate gets its own events and its own variables, starting from the original's values.
+	internal override void OnCloned()
+	{
+		Fsm = new Fsm();
+		var copy = new FsmVariables();
+		foreach (var pair in FsmVariables.vars)
+		{
+			var v = System.Activator.CreateInstance(pair.Value.GetType());
+			var field = pair.Value.GetType().GetField("Value");
+			field.SetValue(v, field.GetValue(pair.Value));
+			copy.vars[pair.Key] = v;
+		}
+		FsmVariables = copy;
+	}
 }

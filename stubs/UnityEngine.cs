@@ -658,7 +658,7 @@ namespace UnityEngine
 
 namespace UnityEngine
 {
-	/// <summary>World position is the parent's position plus localPosition; rotation and scale are stored, not composed.</summary>
+	/// <summary>World position is the parent's position plus localPosition turned by the parent's rotation; rotations compose; scale is stored, not composed.</summary>
 	public class Transform : Component, IEnumerable
 	{
 		internal readonly List<Transform> children = new List<Transform>();
@@ -683,17 +683,22 @@ namespace UnityEngine
 
 		public Vector3 position
 		{
-			get { return parentValue == null ? localPosition : parentValue.position + localPosition; }
-			set { localPosition = parentValue == null ? value : value - parentValue.position; }
+			get { return parentValue == null ? localPosition : parentValue.position + parentValue.rotation * localPosition; }
+			set { localPosition = parentValue == null ? value : Inverse(parentValue.rotation) * (value - parentValue.position); }
 		}
-		public Quaternion rotation { get { return localRotation; } set { localRotation = value; } }
-		public Vector3 eulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
+		public Quaternion rotation
+		{
+			get { return parentValue == null ? localRotation : parentValue.rotation * localRotation; }
+			set { localRotation = parentValue == null ? value : Inverse(parentValue.rotation) * value; }
+		}
+		static Quaternion Inverse(Quaternion q) { return new Quaternion(-q.x, -q.y, -q.z, q.w); }
+		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
 		public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
-		public Vector3 forward { get { return localRotation * Vector3.forward; } }
-		public Vector3 right { get { return localRotation * Vector3.right; } }
-		public Vector3 up { get { return localRotation * Vector3.up; } }
+		public Vector3 forward { get { return rotation * Vector3.forward; } }
+		public Vector3 right { get { return rotation * Vector3.right; } }
+		public Vector3 up { get { return rotation * Vector3.up; } }
 
-		public void LookAt(Transform target) { var d = target.position - position; if (d.sqrMagnitude > 0f) localRotation = Quaternion.LookRotation(d); }
+		public void LookAt(Transform target) { var d = target.position - position; if (d.sqrMagnitude > 0f) rotation = Quaternion.LookRotation(d); }
 		public void Rotate(float x, float y, float z) { localRotation = localRotation * Quaternion.Euler(x, y, z); }
 
 		public Transform GetChild(int i) { return children[i]; }
@@ -940,7 +945,9 @@ namespace UnityEngine
 		public void SetLayerWeight(int layer, float w) { layerWeights[layer] = w; }
 		public float GetLayerWeight(int layer) { return layerWeights.TryGetValue(layer, out var w) ? w : 0f; }
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) { return default(AnimatorStateInfo); }
-		public AnimatorTransitionInfo GetAnimatorTransitionInfo(int layer) { return default(AnimatorTransitionInfo); }
+		/// <summary>The base layer's current transition: the host sets it where the animation would reach it.</summary>
+		public AnimatorTransitionInfo transition;
+		public AnimatorTransitionInfo GetAnimatorTransitionInfo(int layer) { return transition; }
 		public void SetIKPositionWeight(AvatarIKGoal g, float w) { }
 		public void SetIKPosition(AvatarIKGoal g, Vector3 p) { }
 		public void SetLookAtWeight(float w) { }

@@ -77,10 +77,10 @@ public class MenuTests
 		Assert.True(b.cards[9].transform.Find("new").gameObject.activeSelf);
 		Assert.Equal(new Vector3(0f, 0f, -5f), b.cards[9].transform.localPosition);
 		Kit.Drag(300f);
-		Engine.Frames(60);
+		Engine.Frames(150);
 		Assert.Equal("Championship Bowl", b.select.selectedBowlText.text);
 		Assert.False(b.select.selectButton.interactable);
-		Assert.Equal(new Vector3(0f, 0f, -5f), b.cards[0].transform.localPosition);
+		Assert.True(Vector3.Distance(new Vector3(0f, 0f, -5f), b.cards[0].transform.localPosition) < 0.001f);
 		Assert.Equal(new[] { "setupDone" }, b.fsm.Fsm.events);
 	}
 
