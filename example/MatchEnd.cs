@@ -19,8 +19,9 @@ public static class MatchEnd
 	}
 
 	/// <summary>
-	/// A kickoff, whichever side kicks: the kick is snapped and hangs in the air, lands past the
-	/// receiving side's goal line and rolls out of the back of the end zone (a touchback).
+	/// A kickoff, whichever side kicks: the kick is snapped and hangs in the air; the engine then
+	/// reports it landing past the receiving side's goal line and rolling out of the back of the end
+	/// zone, which the ball's own code rules a touchback.
 	/// </summary>
 	public static void Kickoff(GameScene.Game g, float hang)
 	{
@@ -35,11 +36,11 @@ public static class MatchEnd
 	}
 
 	/// <summary>
-	/// The ball is spotted, the user calls a play and snaps it, and the ball carrier runs for the
-	/// given seconds to z. Then he steps out of bounds, or the user blows the whistle, which the
-	/// menu offers after 30 s of live play.
+	/// The ball is spotted, the user calls a play and it is snapped, and the ball carrier runs for
+	/// the given seconds to z. Then he steps out of bounds, or the user blows the whistle, which the
+	/// menu offers after 30 s of live play; a carrier past the goal line scores at once.
 	/// </summary>
-	public static void UserPlay(GameScene.Game g, int play, float seconds, float z, bool outOfBounds)
+	public static void Play(GameScene.Game g, int play, float seconds, float z, bool outOfBounds)
 	{
 		g.menu.setBall();
 		GameScene.CallPlay(g, play);
@@ -69,17 +70,31 @@ public static class MatchEnd
 		g.menu.checkRewardAdReady();
 	}
 
+	/// <summary>
+	/// What a drill's state machine does once training is enabled: a drill runs no clocks and has no
+	/// timeouts, puts the user on its side of the ball and marks the line to gain.
+	/// </summary>
+	public static void SetUpDrill(GameScene.Game g, bool userOffense)
+	{
+		g.playManager.preventAllClocks();
+		g.playManager.disableTimeouts();
+		g.playManager.isTeamAoffense = userOffense;
+		g.playManager.setFirstDownLine();
+	}
+
 	/// <summary>The app goes to the background: the engine sends OnApplicationPause to the scripts that have it.</summary>
 	public static void PauseApp(GameScene.Game g)
 	{
 		g.playManager.SendMessage("OnApplicationPause", true);
 	}
 
+	/// <summary>The play call the menu shows after a whistle, on one line.</summary>
 	public static string Call(GameScene.Game g)
 	{
 		return (g.menuFsm.FsmVariables.GetFsmString("playCallText").Value ?? "").Replace("\n", " ").Trim();
 	}
 
+	/// <summary>The scoreboard: score, quarter and clock, down and distance at the line, play clock, timeout icons, possession.</summary>
 	public static string Board(GameScene.Game g)
 	{
 		var s = g.scoreboard;
@@ -92,13 +107,13 @@ public static class MatchEnd
 	static void Run45(GameScene.Game g)
 	{
 		Seconds(5f);
-		UserPlay(g, 3, 45f, g.scrimmageLine.transform.position.z + 4.6f, false);
+		Play(g, 3, 45f, g.scrimmageLine.transform.position.z + 4.6f, false);
 		Show(g, "a 45 s run of 5 yards, whistle");
 	}
 
 	static void Show(GameScene.Game g, string what)
 	{
-		Kit.Say(what + ": \"" + Call(g) + "\"");
+		Kit.Say(what + ": " + (Call(g) == "" ? "no call shown" : "\"" + Call(g) + "\""));
 		Kit.Say("  " + Board(g));
 	}
 
@@ -123,7 +138,7 @@ public static class MatchEnd
 		Show(g, "kickoff, 3 s in the air and through the end zone");
 		Seconds(25f);
 		Show(g, "the playbook stays closed for 25 s");
-		UserPlay(g, 104, 5f, -14f, true);
+		Play(g, 104, 5f, -14f, true);
 		Show(g, "a pass; the QB scrambles for 5 s and steps out");
 		g.menu.timeout();
 		Show(g, "user timeout");
@@ -162,7 +177,7 @@ public static class MatchEnd
 		Kit.Say("  game events: " + Kit.Events(g.gameEventFsm));
 		Summary(g);
 		var sum = g.menu.ptSummScript;
-		Kit.Say("summary window (menu events " + Kit.Events(g.menuFsm).Split(", ").Last() + "): \"" + PlayerPrefs.GetString("summary").Replace("\n", " ").Trim() + "\"");
+		Kit.Say("summary window opened " + g.menuFsm.Fsm.events.Contains("summaryWindow") + ": \"" + PlayerPrefs.GetString("summary").Replace("\n", " ").Trim() + "\"");
 		Kit.Say("  final points " + sum.finalPoints + ", team points " + sum.totalTeamPts + ", overall " + sum.overallPts + ", points earned " + sum.pointsEarned + ", cash " + sum.gameCash + " (+" + sum.newGameCash + "), double-cash button shown " + g.menu.rewardButton.activeSelf);
 		Kit.Say("  next: " + PlayerPrefs.GetString("targetScene") + ", bowl " + PlayerPrefs.GetInt("currentBowlIndex") + " (earned " + PlayerPrefs.GetInt("maxBowlEarned") + ", new " + (PlayerPrefs.GetInt("isNewBowl") == 12345) + "), bowl 100 progress " + PlayerPrefs.GetInt("bowl_1_progress") + ", in a game " + PlayerPrefs.GetInt("currentlyInGame") + ", games played " + PlayerPrefs.GetInt("numGamesThisVersion") + "; hub text \"" + PlayerPrefs.GetString("bowlInfoText").Trim() + "\"");
 
@@ -180,9 +195,10 @@ public static class MatchEnd
 		GameScene.StartMatch(g);
 		Kit.Say("training field shown " + g.fieldTrain.activeSelf + ", match field shown " + g.field.activeSelf + ", crowds shown " + g.crowds.activeSelf + ", field " + g.fieldTrain.GetComponent<Renderer>().material.mainTexture + "; audio events " + Kit.Events(g.audioFsm));
 		Kit.Say("drill events: " + Kit.Events(g.trainingFsm) + "; play clock " + g.scoreboard.playclock_Label.text);
-		UserPlay(g, 104, 4f, g.scrimmageLine.transform.position.z + 12f, true);
+		SetUpDrill(g, true);
+		Play(g, 104, 4f, g.scrimmageLine.transform.position.z + 12f, true);
 		var vars = g.trainingFsm.FsmVariables;
-		Show(g, "the drill's pass play, a 13-yard scramble out of bounds");
+		Show(g, "the drill's pass, the QB scrambles 13 yards and steps out");
 		Kit.Say("  drill events: " + Kit.Events(g.trainingFsm) + "; flags: touched ball " + vars.GetFsmBool("userTouchedBall").Value + ", tackle " + vars.GetFsmBool("userMadeTackle").Value + ", tackled receiver " + vars.GetFsmBool("userTackledRec").Value + ", first down " + vars.GetFsmBool("gotFirstDown").Value + "; drill props shown " + g.training.onFieldStuff[0].activeSelf);
 	}
 }

@@ -9,5 +9,6 @@ public static class Program
 		MenuScenes.Run();
 		TeamScenes.Run();
 		MatchStart.Run();
+		MatchEnd.Run();
 	}
 }

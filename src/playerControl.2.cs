@@ -1690,6 +1690,9 @@ public partial class playerControl : MonoBehaviour {
 		}
 		myFSM.Fsm.Event (kickSound);
 		whoTouchedIt ();
+		// A kicked ball is loose, as a fumble is: its first bounce does not end the play as an
+		// incomplete pass's does, so footballControl can rule it out of bounds or through the end zone.
+		playManagerScript.fumbledBall = true;
 		playManagerScript.ballUpForGrabs (footballTransform.position, ballLandPos, kickTime, false, false, false, false);
 	} // end of kickBall
 

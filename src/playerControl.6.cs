@@ -1366,6 +1366,7 @@ public partial class playerControl : MonoBehaviour {
         pastLineSignal = false;
         steppedInBounds = false;
         cheerIndex = 0;
+        forwardProgressPos = isUserTeam ? -farendzoneZ : farendzoneZ;
         comboMult = 0;
         comboTimer = 0.0f;
         reactionIndex = 0;
