@@ -10,5 +10,6 @@ public static class Program
 		TeamScenes.Run();
 		MatchStart.Run();
 		MatchEnd.Run();
+		LivePlay.Run();
 	}
 }
