@@ -143,10 +143,10 @@ public class LivePlayTests
 		}
 		var weak = Punt(0, 0f);
 		var strong = Punt(2, 1f);
-		// The weakest kicker aims 55 yards and falls short of it; the strongest aims 70 and
-		// reaches about that, within his random 0.05 of power.
-		Assert.InRange(weak[0], 35f, 54f);
-		Assert.InRange(strong[0], 70f * 0.9f, 70f * 1.06f);
+		// The weakest kicker on the easiest level aims 55 yards with 0.8 to 0.9 of the power; the
+		// strongest on the hardest aims 70 with 0.95 to 1.05.
+		Assert.InRange(weak[0], 42f, 50.5f);
+		Assert.InRange(strong[0], 65.5f, 74f);
 		Assert.InRange(weak[1], -0.5f * 1.25f * 24.35f, 0.5f * 1.25f * 24.35f);
 	}
 
