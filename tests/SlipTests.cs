@@ -1,0 +1,87 @@
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+/// <summary>Three of the slips mended for issue 7, each driven from its job's entry on the game scene.</summary>
+public class SlipTests
+{
+	public SlipTests() { PlayerPrefs.DeleteAll(); }
+
+	/// <summary>A new match with the ball given to one side for a play from scrimmage at z.</summary>
+	static GameScene.Game Ball(bool user, float z)
+	{
+		var g = LivePlay.NewMatch(5);
+		Spot(g, user, z);
+		return g;
+	}
+
+	static void Spot(GameScene.Game g, bool user, float z)
+	{
+		var pm = g.playManager;
+		pm.isKickoff = false;
+		pm.isTeamAoffense = user;
+		pm.setScrimmageLine(z, 0f);
+		pm.setFirstDownLine();
+	}
+
+	[Fact]
+	public void UserSafetyInZoneTakesTheDeepestOpponent()
+	{
+		var g = Ball(false, 0f);
+		g.playManager.runToPassFactor = 0f;
+		LivePlay.Next(g, 200);
+		LivePlay.Snap(g);
+		var safety = g.controlsA[0];
+		Assert.True(safety.isSafety && safety.zone && !safety.isJoystickControl);
+		Assert.Null(safety.targetPlayer);
+		// An AI receiver runs deep into the safety's zone, past the line toward the user's goal.
+		var zone = safety.waypoints[2].position;
+		g.playersB[2].transform.position = zone;
+		LivePlay.Until(() => safety.targetPlayer != null, 60);
+		Assert.Same(g.playersB[2], safety.targetPlayer);
+	}
+
+	[Fact]
+	public void PassLeadsAReceiverRunningAlongZ()
+	{
+		var g = Ball(true, 0f);
+		var pm = g.playManager;
+		LivePlay.Next(g, 100);
+		LivePlay.Snap(g);
+		var qb = g.controlsA[0];
+		// The most accurate passer: the random miss is at most 0.05 of the throw's length.
+		qb.passAccuracySkill = 1000;
+		qb.skillsIntToFloat();
+		foreach (var p in g.playersB) p.transform.position = new Vector3(-20f, 0f, 30f);
+		var receiver = g.playersA[pm.intendedReceivers[0]];
+		receiver.transform.position = qb.transform.position + new Vector3(0f, 0f, 1f);
+		float speed = 10f;
+		receiver.GetComponent<CharacterController>().velocity = new Vector3(0f, 0f, speed);
+		LivePlay.Throw(g);
+		// A throw this short flies the shortest time, 0.3 s; he is led by his speed over it, and
+		// by 0.06 s more of it for the lead's near part.
+		float lead = pm.ballLandPos.z - receiver.transform.position.z - speed * 0.3f;
+		float miss = 0.05f * Vector3.Distance(qb.transform.position, pm.ballLandPos) + 0.05f;
+		Assert.InRange(lead, 0.06f * speed - miss, 0.06f * speed + miss);
+	}
+
+	[Fact]
+	public void AiQuarterbackDropsShorterNearTheGoalItAttacks()
+	{
+		float Backstop(bool nearTheGoalItAttacks)
+		{
+			var g = LivePlay.NewMatch(5);
+			float ez = g.playManager.endZoneZ;
+			// Two units from a goal line; the AI attacks the one at -z.
+			Spot(g, false, nearTheGoalItAttacks ? -ez + 2f : ez - 2f);
+			var qb = g.controlsB[0];
+			qb.passiqSkill = 1000;
+			qb.skillsIntToFloat();
+			LivePlay.Next(g, 200);
+			return (float)typeof(playerControl).GetField("backstop", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(qb);
+		}
+		// The best reader drops 7.5 to 8.5 behind the line; two units from the goal it attacks, 0.6 of that.
+		Assert.InRange(Backstop(true), 0.6f * 7.5f, 0.6f * 8.5f);
+		Assert.InRange(Backstop(false), 7.5f, 8.5f);
+	}
+}
