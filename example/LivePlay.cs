@@ -20,6 +20,24 @@ public static class LivePlay
 		return g;
 	}
 
+	/// <summary>A new match with the ball given to one side for a play from scrimmage at z.</summary>
+	public static GameScene.Game Ball(bool user, float z, int seed = 5)
+	{
+		var g = NewMatch(seed);
+		Spot(g, user, z);
+		return g;
+	}
+
+	/// <summary>Gives one side the ball for a play from scrimmage at z, as a drive would leave it.</summary>
+	public static void Spot(GameScene.Game g, bool user, float z)
+	{
+		var pm = g.playManager;
+		pm.isKickoff = false;
+		pm.isTeamAoffense = user;
+		pm.setScrimmageLine(z, 0f);
+		pm.setFirstDownLine();
+	}
+
 	public static GameObject[] Offense(GameScene.Game g) { return g.playManager.isTeamAoffense ? g.playersA : g.playersB; }
 	public static GameObject[] Defense(GameScene.Game g) { return g.playManager.isTeamAoffense ? g.playersB : g.playersA; }
 
@@ -375,9 +393,7 @@ public static class LivePlay
 		Show(g);
 
 		Kit.Screen("Live play: field goals");
-		pm.isTeamAoffense = true;
-		pm.setScrimmageLine(20f, 0f);
-		pm.setFirstDownLine();
+		Spot(g, true, 20f);
 		Next(g, 201);
 		Until(() => g.kickMeter.meterAmount > 0.95f);
 		Snap(g);
@@ -385,9 +401,7 @@ public static class LivePlay
 		Kit.Say("field goal try from " + g.scrimmageLine.transform.position.z.ToString("F2") + " (meter " + g.kickMeter.meterAmount.ToString("F2") + "), the ball to come down at " + pm.ballLandPos + "; it is wide and hits the net");
 		Land(g, g.net2, new Vector3(3f, 2f, pm.farendzoneZ));
 		Show(g);
-		pm.isTeamAoffense = true;
-		pm.setScrimmageLine(27f, 0f);
-		pm.setFirstDownLine();
+		Spot(g, true, 27f);
 		Next(g, 201);
 		Kit.Say("again from " + g.scrimmageLine.transform.position.z.ToString("F2") + ":");
 		Until(() => g.kickMeter.meterAmount > 0.95f);

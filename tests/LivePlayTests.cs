@@ -6,23 +6,6 @@ public class LivePlayTests
 {
 	public LivePlayTests() { PlayerPrefs.DeleteAll(); }
 
-	/// <summary>A new match with the ball given to one side for a play from scrimmage at z.</summary>
-	static GameScene.Game Ball(bool user, float z, int seed = 5)
-	{
-		var g = LivePlay.NewMatch(seed);
-		Spot(g, user, z);
-		return g;
-	}
-
-	static void Spot(GameScene.Game g, bool user, float z)
-	{
-		var pm = g.playManager;
-		pm.isKickoff = false;
-		pm.isTeamAoffense = user;
-		pm.setScrimmageLine(z, 0f);
-		pm.setFirstDownLine();
-	}
-
 	static float Yd(GameScene.Game g) { return g.playManager.endZoneZ / 50f; }
 
 	/// <summary>A user kickoff with the meter stopped above fill, aimed by the stick.</summary>
@@ -39,7 +22,7 @@ public class LivePlayTests
 	[Fact]
 	public void SnapThrowAndCatch()
 	{
-		var g = Ball(true, 0f);
+		var g = LivePlay.Ball(true, 0f);
 		var pm = g.playManager;
 		LivePlay.Next(g, 100);
 		LivePlay.Snap(g);
@@ -103,7 +86,7 @@ public class LivePlayTests
 	[Fact]
 	public void UserKickLandsTowardItsTargetInProportionToThePower()
 	{
-		var g = Ball(true, -10f);
+		var g = LivePlay.Ball(true, -10f);
 		var pm = g.playManager;
 		LivePlay.Next(g, 200);
 		var punter = g.controlsA[0];
@@ -128,7 +111,7 @@ public class LivePlayTests
 	{
 		float[] Punt(int level, float skill)
 		{
-			var g = Ball(false, 0f, 5 + level);
+			var g = LivePlay.Ball(false, 0f, 5 + level);
 			var pm = g.playManager;
 			pm.isPunt = true;
 			LivePlay.Next(g, 300);
@@ -153,7 +136,7 @@ public class LivePlayTests
 	[Fact]
 	public void StylePointsGoToTheUserTeamOnlyAndMultiplyByTheCombo()
 	{
-		var g = Ball(false, 0f);
+		var g = LivePlay.Ball(false, 0f);
 		var pm = g.playManager;
 		pm.runToPassFactor = 0f;
 		LivePlay.Next(g, 200);
@@ -169,7 +152,7 @@ public class LivePlayTests
 		// The user's tackle scores 50 and 1000; the AI's completion scores nothing.
 		Assert.Equal(1050, pm.gameScore);
 
-		Spot(g, true, -10f);
+		LivePlay.Spot(g, true, -10f);
 		LivePlay.Next(g, 0);
 		LivePlay.Snap(g);
 		var runner = LivePlay.Handoff(g);
@@ -191,7 +174,7 @@ public class LivePlayTests
 	[Fact]
 	public void DiveIntoTheEndZoneScoresATouchdownAndTheJumpMeter()
 	{
-		var g = Ball(true, 30f);
+		var g = LivePlay.Ball(true, 30f);
 		var pm = g.playManager;
 		LivePlay.Next(g, 0);
 		LivePlay.Snap(g);
@@ -229,7 +212,7 @@ public class LivePlayTests
 	[Fact]
 	public void TwoPointTryScoresOnlyByReachingTheEndZone()
 	{
-		var g = Ball(true, 0f);
+		var g = LivePlay.Ball(true, 0f);
 		var pm = g.playManager;
 		g.menu.setup_2ptConv();
 		GameScene.CallPlay(g, 0);
@@ -240,7 +223,7 @@ public class LivePlayTests
 		Assert.Equal("0", g.scoreboard.teamA_ScoreLabel.text);
 		Assert.True(pm.isKickoff);
 
-		Spot(g, true, 0f);
+		LivePlay.Spot(g, true, 0f);
 		g.menu.setup_2ptConv();
 		GameScene.CallPlay(g, 0);
 		LivePlay.Snap(g);
@@ -254,7 +237,7 @@ public class LivePlayTests
 	[Fact]
 	public void FieldGoalsMadeThroughTheGoalAndMissedIntoTheNet()
 	{
-		var g = Ball(true, 25f);
+		var g = LivePlay.Ball(true, 25f);
 		var pm = g.playManager;
 		LivePlay.Next(g, 201);
 		LivePlay.Snap(g);
@@ -266,7 +249,7 @@ public class LivePlayTests
 		Assert.True(pm.isKickoff);
 
 		// Missed from outside the defense's 25: the defense takes over at the spot of the kick.
-		Spot(g, true, 10f);
+		LivePlay.Spot(g, true, 10f);
 		LivePlay.Next(g, 201);
 		LivePlay.Snap(g);
 		LivePlay.Kick(g, g.playersA[0]);
@@ -277,7 +260,7 @@ public class LivePlayTests
 		Assert.Equal("1st & 10", g.scoreboard.down_yards_Label.text);
 
 		// Missed from inside it: the defense takes over at its 25.
-		Spot(g, true, 30f);
+		LivePlay.Spot(g, true, 30f);
 		LivePlay.Next(g, 201);
 		LivePlay.Snap(g);
 		LivePlay.Kick(g, g.playersA[0]);
@@ -290,7 +273,7 @@ public class LivePlayTests
 	[Fact]
 	public void SafetyGivesTheDefenseTwoAndTheScoredOnTeamPunts()
 	{
-		var g = Ball(true, -42f);
+		var g = LivePlay.Ball(true, -42f);
 		var pm = g.playManager;
 		LivePlay.Next(g, 0);
 		LivePlay.Snap(g);
@@ -309,7 +292,7 @@ public class LivePlayTests
 	public void KickoffsEndInTouchbacksAndWideOnesArePenalized()
 	{
 		// Caught in the end zone and downed there.
-		var g = Ball(true, 0f);
+		var g = LivePlay.Ball(true, 0f);
 		var pm = g.playManager;
 		pm.isKickoff = true;
 		pm.doKickoff(false);
@@ -324,7 +307,7 @@ public class LivePlayTests
 		Assert.Equal("1st & 10", g.scoreboard.down_yards_Label.text);
 
 		// Bouncing in the end zone and out of its back: a loose kick, not an incomplete pass.
-		Spot(g, true, 0f);
+		LivePlay.Spot(g, true, 0f);
 		pm.isKickoff = true;
 		pm.doKickoff(false);
 		UserKickoff(g, 0.9f, Vector2.zero);
@@ -336,7 +319,7 @@ public class LivePlayTests
 		Assert.Equal(25f * Yd(g), g.scrimmageLine.transform.position.z, 3);
 
 		// Over the sideline untouched: re-kicked from 10 yards back.
-		Spot(g, true, 0f);
+		LivePlay.Spot(g, true, 0f);
 		pm.isKickoff = true;
 		pm.doKickoff(false);
 		float spot = g.scrimmageLine.transform.position.z;
@@ -357,7 +340,7 @@ public class LivePlayTests
 	[Fact]
 	public void InterceptionTurnsTheBallOverAndFourthDownFailuresToo()
 	{
-		var g = Ball(true, 0f);
+		var g = LivePlay.Ball(true, 0f);
 		var pm = g.playManager;
 		LivePlay.Next(g, 100);
 		LivePlay.Snap(g);
@@ -377,7 +360,7 @@ public class LivePlayTests
 		Assert.Equal(g.scrimmageLine.transform.position.z - 10f * Yd(g), g.firstDownLine.transform.position.z, 3);
 
 		// Four incomplete passes: the lines stay, the downs run out and the ball changes sides.
-		Spot(g, true, 5f);
+		LivePlay.Spot(g, true, 5f);
 		var labels = new string[4];
 		for (int down = 0; down < 4; down++)
 		{
@@ -397,7 +380,7 @@ public class LivePlayTests
 	[Fact]
 	public void RunningOutOfBoundsStopsTheClockAtTheSpot()
 	{
-		var g = Ball(true, 0f);
+		var g = LivePlay.Ball(true, 0f);
 		var pm = g.playManager;
 		LivePlay.Next(g, 0);
 		LivePlay.Snap(g);

@@ -7,27 +7,10 @@ public class SlipTests
 {
 	public SlipTests() { PlayerPrefs.DeleteAll(); }
 
-	/// <summary>A new match with the ball given to one side for a play from scrimmage at z.</summary>
-	static GameScene.Game Ball(bool user, float z)
-	{
-		var g = LivePlay.NewMatch(5);
-		Spot(g, user, z);
-		return g;
-	}
-
-	static void Spot(GameScene.Game g, bool user, float z)
-	{
-		var pm = g.playManager;
-		pm.isKickoff = false;
-		pm.isTeamAoffense = user;
-		pm.setScrimmageLine(z, 0f);
-		pm.setFirstDownLine();
-	}
-
 	[Fact]
 	public void UserSafetyInZoneTakesTheDeepestOpponent()
 	{
-		var g = Ball(false, 0f);
+		var g = LivePlay.Ball(false, 0f);
 		g.playManager.runToPassFactor = 0f;
 		LivePlay.Next(g, 200);
 		LivePlay.Snap(g);
@@ -44,7 +27,7 @@ public class SlipTests
 	[Fact]
 	public void PassLeadsAReceiverRunningAlongZ()
 	{
-		var g = Ball(true, 0f);
+		var g = LivePlay.Ball(true, 0f);
 		var pm = g.playManager;
 		LivePlay.Next(g, 100);
 		LivePlay.Snap(g);
@@ -73,7 +56,7 @@ public class SlipTests
 			var g = LivePlay.NewMatch(5);
 			float ez = g.playManager.endZoneZ;
 			// Two units from a goal line; the AI attacks the one at -z.
-			Spot(g, false, nearTheGoalItAttacks ? -ez + 2f : ez - 2f);
+			LivePlay.Spot(g, false, nearTheGoalItAttacks ? -ez + 2f : ez - 2f);
 			var qb = g.controlsB[0];
 			qb.passiqSkill = 1000;
 			qb.skillsIntToFloat();
