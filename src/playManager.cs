@@ -2596,6 +2596,10 @@ public class playManager : MonoBehaviour
 			} // end of if else
 		} // end of if
 
+		if (firstDown) {
+			downIndex = 1;
+		} // end of if
+
 		// A 5th down means the 4th down failed, so possession switches and a 1st down starts.
 		if (downIndex == 5) {
 			isTeamAoffense = !isTeamAoffense;
@@ -2603,10 +2607,6 @@ public class playManager : MonoBehaviour
 			downIndex = 1;
 			preventDown = true;
 			playClock_on = false;
-		} // end of if
-
-		if (firstDown) {
-			downIndex = 1;
 		} // end of if
 
 		// Yardage is only measured for plays that used a down. Otherwise it is zeroed so tracking
@@ -3811,7 +3811,7 @@ public class playManager : MonoBehaviour
 		if (displayYds) {
 			float resultYds = Mathf.Round (yardsGained);
 			if (resultYds < 0) {
-				message = message + "\nloss of " + resultYds;
+				message = message + "\nloss of " + -resultYds;
 			} else if (resultYds > 0) {
 				message = message + "\ngain of " + resultYds;
 			} // end of if

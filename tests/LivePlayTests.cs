@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -375,6 +376,25 @@ public class LivePlayTests
 		Assert.False(pm.isTeamAoffense);
 		Assert.Equal(5f, g.scrimmageLine.transform.position.z, 3);
 		Assert.Equal(5f - 10f * Yd(g), g.firstDownLine.transform.position.z, 3);
+	}
+
+	[Fact]
+	public void FourthDownWhistleKeepsTheBallPastTheLineAndTurnsItOverShort()
+	{
+		var g = LivePlay.Ball(true, 0f);
+		var pm = g.playManager;
+		// 4th & 10 at midfield, as three earlier downs would leave it; the user then runs 12 yards, past the line.
+		var down = typeof(playManager).GetField("downIndex", BindingFlags.NonPublic | BindingFlags.Instance);
+		down.SetValue(pm, 4);
+		MatchEnd.Play(g, 3, 30f, 12f * Yd(g), false);
+		Assert.Equal("1st & 10", g.scoreboard.down_yards_Label.text);
+		Assert.True(pm.isTeamAoffense);
+
+		float line = g.scrimmageLine.transform.position.z;
+		down.SetValue(pm, 4);
+		MatchEnd.Play(g, 3, 30f, line + 5f * Yd(g), false);
+		Assert.Equal("1st & 10", g.scoreboard.down_yards_Label.text);
+		Assert.False(pm.isTeamAoffense);
 	}
 
 	[Fact]

@@ -69,7 +69,7 @@ public class MatchEndTests
 		Assert.Equal("1st   3:47", Clock(g));
 		Assert.Equal(":15", s.playclock_Label.text);
 		MatchEnd.Seconds(15f);
-		Assert.Equal("Delay Of Game loss of -5", MatchEnd.Call(g));
+		Assert.Equal("Delay Of Game loss of 5", MatchEnd.Call(g));
 		Assert.Equal("1st & 15", s.down_yards_Label.text);
 		Assert.Equal(-30f * yd, g.scrimmageLine.transform.position.z, 3);
 		Assert.Equal("1st   3:32", Clock(g));
