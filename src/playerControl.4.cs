@@ -666,11 +666,7 @@ public partial class playerControl : MonoBehaviour {
 		// A random stick of up to half way to either side, instead of the user's input.
 		float aimX = Random.Range(-0.5f, 0.5f);
 		kickTargetPos = new Vector3(transform.position.x + ((aimX * 1.25f) * sidelineX), 0, transform.position.z - maxDist);
-		// Unsigned like the user's angle; a target to +x is on the AI's left, so it is negated.
-		angToKick = Vector3.Angle(transform.forward, kickTargetPos - transform.position + new Vector3(0, 0, -3.36f));
-		if(kickTargetPos.x > transform.position.x){
-			angToKick = -angToKick;
-		}
+		aimAIkick();
 	} // end of get_ai_punt_target
 	
 	private void get_ai_fg_target(){
@@ -680,23 +676,23 @@ public partial class playerControl : MonoBehaviour {
 		Vector3 kickFrom = new Vector3(transform.position.x, 0, transform.position.z);
 		Vector3 goalPos = new Vector3(Random.Range(-1.5f, 1.5f), 0, -farendzoneZ);
 		kickTargetPos = kickFrom + maxDist * Vector3.Normalize(goalPos - kickFrom);
-		// Unsigned like the user's angle; a target to +x is on the AI's left, so it is negated.
-		angToKick = Vector3.Angle(transform.forward, kickTargetPos - transform.position + new Vector3(0, 0, -3.36f));
-		if(kickTargetPos.x > transform.position.x){
-			angToKick = -angToKick;
-		}
+		aimAIkick();
 	} // end of get_ai_fg_target
 	
 	private void get_ai_kickoff_target(){
 		float maxDist = 73 * mPerYd;
 		float aimX = Random.Range(-0.5f, 0.5f);
 		kickTargetPos = new Vector3(transform.position.x + ((aimX * 1.18f) * sidelineX), 0, transform.position.z - maxDist);
+		aimAIkick();
+	} // end of get_ai_kickoff_target
+	
+	private void aimAIkick(){
 		// Unsigned like the user's angle; a target to +x is on the AI's left, so it is negated.
 		angToKick = Vector3.Angle(transform.forward, kickTargetPos - transform.position + new Vector3(0, 0, -3.36f));
 		if(kickTargetPos.x > transform.position.x){
 			angToKick = -angToKick;
 		}
-	} // end of get_ai_kickoff_target
+	} // end of aimAIkick
 	
 	public void beginPlacehold(){ // the field goal holder kneels for the snap
 		anim.SetBool(placeholdParameter, true);
