@@ -112,16 +112,17 @@ public float ArcHeight = 10;
 		lineRenderer.endWidth = EndSize;
 		lineRenderer.startColor = arcColor;
 		lineRenderer.endColor = arcColor;
-		lineRenderer.positionCount = SectionDetail;
 		
 		// set min detail
 		if (SectionDetail < 2 )
 		{
 		SectionDetail = 2;
 		}
+		lineRenderer.positionCount = SectionDetail;
 
 
-			//Get Target position
+			//Get Target position; without a decal there is nothing to aim the arc at
+			if (!TargetDecal) return;
 			MousePos = TargetDecal.transform.position;
 			
 			//Check distance between Start and Mousepos for Slerp Arc offset

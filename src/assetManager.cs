@@ -143,9 +143,8 @@ public class assetManager : MonoBehaviour {
         float aiJers_r_fl = aiJersey_r;
         float aiJers_g_fl = aiJersey_g;
         float aiJers_b_fl = aiJersey_b;
-        // Stored channels are integers divided by 256, not 255, so 255 maps to about 0.996 and
-        // full white is never reached.
-        aiJerseyColor = new Color(aiJers_r_fl / 256, aiJers_g_fl / 256, aiJers_b_fl / 256);
+        // Stored channels are integers from 0 to 255.
+        aiJerseyColor = new Color(aiJers_r_fl / 255, aiJers_g_fl / 255, aiJers_b_fl / 255);
 
         int aiPant_r = int.Parse(aiPantColor_r[teamIndex]);
         int aiPant_g = int.Parse(aiPantColor_g[teamIndex]);
@@ -153,7 +152,7 @@ public class assetManager : MonoBehaviour {
         float aiPant_r_fl = aiPant_r;
         float aiPant_g_fl = aiPant_g;
         float aiPant_b_fl = aiPant_b;
-        aiPantColor = new Color(aiPant_r_fl / 256, aiPant_g_fl / 256, aiPant_b_fl / 256);
+        aiPantColor = new Color(aiPant_r_fl / 255, aiPant_g_fl / 255, aiPant_b_fl / 255);
 
         // Yields between groups of work to spread the parsing across frames; callers must wait on
         // the coroutine before reading the results.
@@ -192,6 +191,8 @@ public class assetManager : MonoBehaviour {
         if (teamIndex > (numberOfTeams - 1)) {
             teamIndex = 0;
         }
+        // A load still running for the team shown before is dropped, so only this one finishes.
+        StopAllCoroutines();
         StartCoroutine(setTeamInfo(teamIndex));
         print(teamIndex);
     }
@@ -204,11 +205,13 @@ public class assetManager : MonoBehaviour {
         if (teamIndex < 0) {
             teamIndex = (numberOfTeams - 1);
         }
+        StopAllCoroutines();
         StartCoroutine(setTeamInfo(teamIndex));
         print(teamIndex);
     }
 
     public void reloadTeam() {
+        StopAllCoroutines();
         StartCoroutine(setTeamInfo(teamIndex));
         print(teamIndex);
     }

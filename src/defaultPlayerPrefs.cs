@@ -45,8 +45,8 @@ public class defaultPlayerPrefs : MonoBehaviour {
 
 		//check if max skill level has changed. if so save it and re-adjust skills
 		int prevMax=PlayerPrefs.GetInt("savedMaxSkillLevels");
-		// On the very first run before initializePrefs writes the cap, prevMax reads 0; the stored
-		// skills are then all 0 and the rescale only sets the cap.
+		// An install whose saved skills predate the saved cap reads prevMax 0; the rescale then
+		// keeps the skills and only sets the cap.
 		if(prevMax!=maxSkillLevels){
 			PlayerPrefs.SetInt("savedMaxSkillLevels",maxSkillLevels);
 			// The new cap is saved first, so a later start with the same cap does not rescale
@@ -300,9 +300,8 @@ public class defaultPlayerPrefs : MonoBehaviour {
 	private void refactorUserSkills(int newMaxLevel, int previousMaxLevel){
 		float n=(float)newMaxLevel;
 		float p=(float)previousMaxLevel;
-		// With previousMaxLevel at 0 this divides by zero in float and yields infinity rather than
-		// throwing.
-		float ratio=n/p;
+		// With no saved previous cap (0) the skills are kept as they are.
+		float ratio=p>0 ? n/p : 1f;
 
 		refactor("receiveSKillA",ratio);
 		refactor("passAccSkillA",ratio);

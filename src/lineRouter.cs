@@ -91,12 +91,13 @@ public class lineRouter : MonoBehaviour {
 					}
 					else {
 						// Long routes extend along the final direction until setZvisibility units
-						// past the scrimmage line; e.g. locZ 2.5 and direction z 0.5 give a length
-						// of 10. A direction with no z makes this divide by zero.
+						// past the scrimmage line, measured the way the play faces (team B's plays
+						// are turned to -z); e.g. locZ 2.5 and direction z 0.5 give a length of 10.
+						// A direction with no z makes this divide by zero.
 						endpoint = Vector3.Normalize(waypoints[i + 1].position - waypoints[i].position);
 
-						float locZ = waypoints[i].position.z - this.scrimmageLine.position.z;
-						float mult = (setZvisibility - locZ) / endpoint.z;
+						float locZ = (waypoints[i].position.z - this.scrimmageLine.position.z) * transform.forward.z;
+						float mult = (setZvisibility - locZ) / (endpoint.z * transform.forward.z);
 
 						if (shortenFinalLine) {
 							// A fixed length overrides the visibility length.

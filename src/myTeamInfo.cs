@@ -62,6 +62,7 @@ public class myTeamInfo : MonoBehaviour {
 
 			if(isCloseup) {
 				// Closeup pants get their own material, while far pants share the helmet material.
+				standardShared[3].color = pantsColor;
 				skinnedMats[2] = standardShared[3];
 			}
 			else {

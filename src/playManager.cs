@@ -775,10 +775,10 @@ public class playManager : MonoBehaviour
 			if (secondTimer_pc >= 1f || secondsLeft_pc == 0) {
 
 				// Keeps the overshoot past one second so ticks don't drift with frame rate. A
-				// frame ending at 1.02 s leaves -0.02, so the next tick takes slightly over a
-				// second. While secondsLeft_pc is 0 this branch runs every frame until the
-				// delay-of-game whistle stops the clock.
-				secondTimer_pc = 1f - secondTimer_pc;
+				// frame ending at 1.02 s leaves 0.02, so the next tick comes 0.98 s later. While
+				// secondsLeft_pc is 0 this branch runs every frame until the delay-of-game
+				// whistle stops the clock.
+				secondTimer_pc -= 1f;
 
 				// The play clock only counts down while the user is on offense. On defense it
 				// keeps ticking the timer but the count stays frozen.
@@ -2780,7 +2780,7 @@ public class playManager : MonoBehaviour
 			} // end of if else
 		} // end of if else
 
-		if ((endZoneZ - scrimmageLine.position.z) <= (10 / mPerYd)) {
+		if ((endZoneZ - scrimmageLine.position.z) <= (10 * mPerYd)) {
 			isGoalLine = true;
 		} else {
 			isGoalLine = false;
@@ -4497,9 +4497,8 @@ public class playManager : MonoBehaviour
 					} // end of if else
 					kickReturnPos = football.transform.position;
 					calcPuntYds = false;
-					// This punt distance is taken straight from the return spot to the line of
-					// scrimmage, without converting to yards.
-					int punt_y = Mathf.RoundToInt (Vector3.Distance (kickReturnPos, kickScrimPos));
+					// The punt distance in yards, from the line of scrimmage to the return spot.
+					int punt_y = Mathf.RoundToInt (Vector3.Distance (kickReturnPos, kickScrimPos) / mPerYd);
 					if (isTeamAoffense) {
 						punt_yds_B += punt_y;
 					} else {

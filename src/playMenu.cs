@@ -128,14 +128,15 @@ public class playMenu : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Unlike displayCall, this leaves newPoints unchanged, so the same points can be added again
-	/// by the next displayCall.
+	/// Like displayCall, this clears newPoints once they are added, so the next displayCall does
+	/// not add the same points again.
 	/// </summary>
 	public void jumpMeterPts(){
 		if (!preventScoringLabel) {
 			scoreTextObj.SetActive (true);
 			scoreText_fsm.Fsm.Event (tweenIn);
 			scoreTextScript.addToScore (newPoints, playManagerScript.gameScore);
+			newPoints = 0;
 		}
 	}
 

@@ -893,8 +893,8 @@ public partial class playerControl : MonoBehaviour {
 					iHaveBall = true;
 				}
 			}
-			// Fumbles stay possible through the whole field goal until the kick clears canFumble.
-			canFumble = true;
+			// Fumbles stay possible through the field goal until the kick releases the ball.
+			canFumble = !ballReleased;
 			float curveVal = anim.GetFloat (FG_curveParameter);
 			if (curveVal > 0.4f && curveVal < 0.7f) { //kick ball
 				if (!ballReleased) {
@@ -1082,8 +1082,8 @@ public partial class playerControl : MonoBehaviour {
 									}
 								} else {
 									if (forceDive) {
-										anim.SetFloat (xVelParameter, -charVel.x - ballVel.x);
-										anim.SetFloat (zVelParameter, -charVel.z - ballVel.z);
+										anim.SetFloat (xVelParameter, -charVel.x - (2 * ballVel.x));
+										anim.SetFloat (zVelParameter, -charVel.z - (2 * ballVel.z));
 									} else {
 										anim.SetFloat (xVelParameter, -myCharControl.velocity.x - xAdjust);
 										anim.SetFloat (zVelParameter, -myCharControl.velocity.z);
@@ -1109,15 +1109,15 @@ public partial class playerControl : MonoBehaviour {
 		if (stiffArm) { //Do visible effect initially as soon as stiffArm is true, then disable any active tackles
 			if (playPhase == 1) { //don't do stiff arm if not in play because blend weights get messed up
 				stiffArmTimer = stiffArmTimer + Time.deltaTime;
-				// Stiff arm layer 3 fades in over 0.15 s, holds to 0.6 s, and ends at 0.8 s. After
-				// 0.6 s the formula goes negative, so the weight falls straight to 0.
+				// Stiff arm layer 3 fades in over 0.15 s, holds to 0.6 s, and fades out to 0 at
+				// 0.8 s.
 				if (stiffArmTimer < 0.8f && !knockedDown) {
 					if (stiffArmTimer < 0.15f) {
 						anim.SetLayerWeight (3, stiffArmTimer / 0.15f);
 					} else if (stiffArmTimer < 0.6f) {
 						anim.SetLayerWeight (3, 1);
 					} else {
-						anim.SetLayerWeight (3, (0.6f - stiffArmTimer) / 0.15f);
+						anim.SetLayerWeight (3, (0.8f - stiffArmTimer) / 0.2f);
 					}
 				} else {
 					// The stiff arm isn't ended while an almost-tackle reaction is running; the

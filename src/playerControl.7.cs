@@ -228,15 +228,14 @@ public partial class playerControl : MonoBehaviour {
 		}
 		//adjust tackle based on where the ball carrier is in relation to target player
 		bool diveChance = false;
-		// The user team's carrier counts as in front when it is more than 0.25 ahead in +z. The AI
-		// test compares the other way round with the same -0.25 bound, so it also passes when the
-		// carrier is up to 0.25 behind.
+		// The user team's carrier counts as in front when it is more than 0.25 ahead in +z, the AI
+		// team's when it is more than 0.25 ahead in -z.
 		if (isUserTeam) {
 			if (transform.position.z - targetPlayerTrans.position.z < -0.25f) { //carrier in front
 				diveChance = true;
 			}
 		} else {
-			if (targetPlayerTrans.position.z - transform.position.z > -0.25f) { //carrier in front
+			if (transform.position.z - targetPlayerTrans.position.z > 0.25f) { //carrier in front
 				diveChance = true;
 			}
 		}

@@ -59,7 +59,7 @@ public class scoreboardControl : MonoBehaviour
             secondTimer = secondTimer + Time.deltaTime;
             if (secondTimer >= 1.0f)
             {
-                secondTimer = 1.0f - secondTimer;
+                secondTimer = secondTimer - 1.0f;
                 // clock tickin functionality
                 if (isTeamAoffense == true || playPhase == 1)
                 {

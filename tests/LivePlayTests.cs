@@ -195,6 +195,10 @@ public class LivePlayTests
 		LivePlay.Transition(runner, "AnyState -> sprint2stop");
 		Assert.Equal(300, pm.divePts);
 		Assert.Equal(score + 300, pm.gameScore);
+		// A later call shows the points no more.
+		int popups = g.menu.scoreText_fsm.Fsm.events.Count(e => e == "tweenIn");
+		pm.displayCall("TURNOVER", false, false);
+		Assert.Equal(popups, g.menu.scoreText_fsm.Fsm.events.Count(e => e == "tweenIn"));
 
 		// The extra point kicked through the goal trigger; the scorer then kicks off.
 		g.menu.doneChoosingXtraPts();

@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -152,6 +153,29 @@ public class MatchStartTests
 	}
 
 	[Fact]
+	public void LongRoutesEndPastTheLineTheWayTheOffenceFaces()
+	{
+		var g = StartedMatch();
+		var pm = g.playManager;
+		// Debug shows every route, the AI's too.
+		typeof(playManager).GetField("debugOn", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(pm, true);
+		PlayerPrefs.SetInt("showAllRoutes", 1);
+		foreach (var play in g.runPlays.Concat(g.passPlays))
+			play.transform.Find("runner").GetComponent<lineRouter>().isLongRoute = true;
+		pm.isKickoff = false;
+		foreach (bool user in new[] { true, false })
+		{
+			pm.isTeamAoffense = user;
+			pm.setScrimmageLine(user ? -10f : 10f, 0f);
+			pm.setBall();
+			GameScene.CallPlay(g, user ? 104 : 202);
+			// The final leg runs on to 7.5 past the line.
+			var leg = pm.selectedPlay_off.transform.Find("runner/wp3").GetComponent<LineRenderer>();
+			Assert.Equal(user ? -2.5f : 2.5f, leg.GetPosition(1).z, 3);
+		}
+	}
+
+	[Fact]
 	public void KicksBringTheirDefencesAndConversionsSpotTheBall()
 	{
 		var g = StartedMatch();
@@ -265,6 +289,10 @@ public class MatchStartTests
 		Assert.Equal(44f, g.cam.fieldOfView);
 		var arc = g.arc.GetComponent<LineRenderer>();
 		Assert.Equal(10, arc.positionCount);
+		Assert.Equal(g.football.transform.position, arc.GetPosition(0));
+		// Without a target decal the arc keeps its last points and the frames go on.
+		g.arc.TargetDecal = null;
+		Engine.Frame();
 		Assert.Equal(g.football.transform.position, arc.GetPosition(0));
 	}
 }

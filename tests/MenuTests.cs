@@ -29,6 +29,11 @@ public class MenuTests
 		Assert.Equal(12, PlayerPrefs.GetInt("savedMaxSkillLevels"));
 		Assert.Equal(6, PlayerPrefs.GetInt("tackleSkillA"));
 		Assert.Equal(10, PlayerPrefs.GetInt("kickingSkillA"));
+		// An install saved before the cap was: its skills are kept.
+		PlayerPrefs.SetInt("savedMaxSkillLevels", 0);
+		MenuScenes.LoadTitle();
+		Assert.Equal(12, PlayerPrefs.GetInt("savedMaxSkillLevels"));
+		Assert.Equal(6, PlayerPrefs.GetInt("tackleSkillA"));
 	}
 
 	[Fact]
@@ -126,6 +131,7 @@ public class MenuTests
 		s.team.swapMaterial();
 		var mats = s.team.playerClose.transform.Find("Player").GetComponent<SkinnedMeshRenderer>().sharedMaterials;
 		Assert.Equal(new[] { "standard1", "standard2", "standard3" }, mats.Select(m => m.name));
+		Assert.Equal(Kit.Rgb(0.9f, 0.9f, 0.9f), mats[2].color);
 		PlayerPrefs.SetInt("graphicsPref", 0);
 		s.team.swapMaterial();
 		mats = s.team.playerFar.transform.Find("Player").GetComponent<SkinnedMeshRenderer>().sharedMaterials;

@@ -16,8 +16,8 @@ public class TeamTests
 		var t = TeamScenes.LoadTeamInfo();
 		TeamScenes.Await(t.fsm, "fadeInNow", t.assets.setInitialTeam);
 		Assert.Equal("Harbor Gulls", t.assets.team_name_label.text);
-		Assert.Equal(new Color(24 / 256f, 37 / 256f, 48 / 256f), t.assets.helmetGraphic.color);
-		Assert.Equal(new Color(165 / 256f, 77 / 256f, 202 / 256f), Mats(t.assets.playerClose)[0].color);
+		Assert.Equal(new Color(24 / 255f, 37 / 255f, 48 / 255f), t.assets.helmetGraphic.color);
+		Assert.Equal(new Color(165 / 255f, 77 / 255f, 202 / 255f), Mats(t.assets.playerClose)[0].color);
 		Assert.Equal(new[] { 0f, 2 / 12f, 0f, 2 / 12f, 0f, 0f, 0f, 1 / 12f, 1 / 12f, 0f }, TeamScenes.Fills(t.assets));
 		Assert.Equal(0, PlayerPrefs.GetInt("currentAIteam"));
 		Assert.All(t.skillFsms, f => Assert.Equal(new[] { "animateSkill" }, f.Fsm.events));
@@ -40,7 +40,7 @@ public class TeamTests
 		Mats(t.assets.playerClose)[1].color = skin;
 		Mats(t.assets.playerFar)[1].color = skin;
 		TeamScenes.Await(t.fsm, "fadeInNow", t.assets.setInitialTeam);
-		var pants = new Color(24 / 256f, 37 / 256f, 48 / 256f);
+		var pants = new Color(24 / 255f, 37 / 255f, 48 / 255f);
 		Assert.Equal(new[] { "standard3", "standard4", "standard6" }, Mats(t.assets.playerClose).Select(m => m.name));
 		Assert.Equal(new[] { "standard3", "standard4", "standard1" }, Mats(t.assets.playerFar).Select(m => m.name));
 		Assert.Equal(pants, t.assets.standardShared[6].color);
@@ -64,7 +64,7 @@ public class TeamTests
 		TeamScenes.LoadInfo(h);
 		Assert.Equal("Welcome to the Sunrise Bowl.\nYour First Matchup is against Harbor Gulls.\nUse game cash to train up your team.", h.info.bowlInfoLabel.text);
 		Assert.Equal(new[] { "defaulters", "Harbor Gulls", "Granite Bears", "Prairie Hawks" }, new[] { h.info.user_name_label, h.info.aiTeam1_name_label, h.info.aiTeam2_name_label, h.info.aiTeam3_name_label }.Select(l => l.text));
-		Assert.Equal(new Color(63 / 256f, 114 / 256f, 31 / 256f), h.info.aiTeam2_helm.color);
+		Assert.Equal(new Color(63 / 255f, 114 / 255f, 31 / 255f), h.info.aiTeam2_helm.color);
 		Assert.Equal(new Color(0.18f, 0.19f, 0.235f), h.info.user_helm.color);
 		Assert.Equal("Drill 1: beat the scout team\n\ncost 100\n\nneed more cash", h.info.trainingInfo.text);
 		Assert.False(h.info.buyTrainButton.interactable);
