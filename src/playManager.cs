@@ -1436,8 +1436,7 @@ public class playManager : MonoBehaviour
 				isKeeper = true;
 			} // end of if
 
-			int tempRunPlaysLength = runPlaysLength;
-			int runPlayToActivate = Mathf.Clamp (playToActivate_off - 0, 0, tempRunPlaysLength - 1);
+			int runPlayToActivate = Mathf.Clamp (playToActivate_off - 0, 0, runPlaysLength - 1);
 			if (runPlays [runPlayToActivate] != null) {
 				selectedPlay_off = runPlays [runPlayToActivate];
 			} else {
@@ -1446,8 +1445,7 @@ public class playManager : MonoBehaviour
 
 		} else if (playToActivate_off < 200) {
 			// this is a pass play
-			int tempPassPlaysLength = passPlaysLength;
-			int passPlayToActivate = Mathf.Clamp (playToActivate_off - 100, 0, tempPassPlaysLength - 1);
+			int passPlayToActivate = Mathf.Clamp (playToActivate_off - 100, 0, passPlaysLength - 1);
 
 			if (passPlays [passPlayToActivate] != null) {
 				selectedPlay_off = passPlays [passPlayToActivate];
@@ -1456,8 +1454,7 @@ public class playManager : MonoBehaviour
 			} // end of if else
 		} else if (playToActivate_off < 300) {
 			// this is a kick play
-			int tempKickPlaysLength = kickPlaysLength;
-			int kickPlayToActivate_off = Mathf.Clamp (playToActivate_off - 200, 0, tempKickPlaysLength - 1);
+			int kickPlayToActivate_off = Mathf.Clamp (playToActivate_off - 200, 0, kickPlaysLength - 1);
 
 			if (kickPlays [kickPlayToActivate_off] != null) {
 				selectedPlay_off = kickPlays [kickPlayToActivate_off];
@@ -1469,8 +1466,7 @@ public class playManager : MonoBehaviour
 		// Play index encoding for defense: 200–299 are normal defenses and 300–399 kick defenses.
 		if (playToActivate_def < 300) {
 			// this is a defense play
-			int tempDefensePlaysLength = defensePlaysLength;
-			int defensePlayToActivate = Mathf.Clamp (playToActivate_def - 200, 0, tempDefensePlaysLength - 1);
+			int defensePlayToActivate = Mathf.Clamp (playToActivate_def - 200, 0, defensePlaysLength - 1);
 
 			if (defensePlays [defensePlayToActivate] != null) {
 				selectedPlay_def = defensePlays [defensePlayToActivate];
@@ -1479,8 +1475,7 @@ public class playManager : MonoBehaviour
 			} // end of if else
 		} else if (playToActivate_def < 400) {
 			// this is a kick play
-			int tempKickPlaysLength = defenseKicksPlaysLength;
-			int kickPlayToActivate_def = Mathf.Clamp (playToActivate_def - 300, 0, tempKickPlaysLength - 1);
+			int kickPlayToActivate_def = Mathf.Clamp (playToActivate_def - 300, 0, defenseKicksPlaysLength - 1);
 
 			if (defenseKicksPlays [kickPlayToActivate_def] != null) {
 				selectedPlay_def = defenseKicksPlays [kickPlayToActivate_def];
@@ -4957,14 +4952,12 @@ public class playManager : MonoBehaviour
 
 	private int randomPassPlay () {
 		// Int Random.Range excludes the maximum, so this gives passes 100–106 and runs 0–5.
-		int play = Random.Range (100, 107);
-		return play;
+		return Random.Range (100, 107);
 	} // end of randomPassPlay
 
 
 	private int randomRunPlay () {
-		int play = Random.Range (0, 6);
-		return play;
+		return Random.Range (0, 6);
 	} // end of randomRunPlay
 
 
