@@ -2363,9 +2363,8 @@ public class playManager : MonoBehaviour
 	public void whistle(string playCall, bool incomplete, bool firstDown, float progressPos, float ballXpos, bool isTD,
 	bool repeatDown, bool steppedOut, bool isPenalty, bool isFG, bool switchOffense) {
 		print (playCall);
-		// This local preventClocks is separate from the field of the same name. It only decides
-		// whether the scrimmage line moves on this whistle.
-		bool preventClocks = false;
+		// Decides whether the scrimmage line moves on this whistle.
+		bool preventLineMove = false;
 		bool preventDown = false;
 		bool playClock_on = true;
 		bool preventEOQ = false;
@@ -2375,7 +2374,7 @@ public class playManager : MonoBehaviour
 		bool f_gotKickRet = false;
 		bool f_gotPuntRet = false;
 		bool gameEnd = false;
-		bool endOfPlay = !isTeamAoffense;
+		bool aiWasOffense = !isTeamAoffense;
 
 		if (isPenalty && isTeamAoffense) {
 			resetPoints ();
@@ -2437,7 +2436,7 @@ public class playManager : MonoBehaviour
 		}
 
 		if (isTimeout || ((endOfQuarter || oneMinWarn) && (!preventEOQ))) {
-			preventClocks = true;
+			preventLineMove = true;
 		} // end of if
 
 		// The down advances unless the play repeats the down or earned a first down. Going past
@@ -2541,7 +2540,7 @@ public class playManager : MonoBehaviour
 			if (!isFG && !isPenalty) {
 				float fg_pos = -25 * mPerYd;
 				if (Mathf.Abs (scrimmageLine.position.z) < (Mathf.Abs (fg_pos))) {
-					preventClocks = true;
+					preventLineMove = true;
 				} // end of if
 				if (!isTeamAoffense) {
 					fg_pos = -fg_pos;
@@ -2614,7 +2613,7 @@ public class playManager : MonoBehaviour
 
 		// track plays
 		if (!ignoreTracking && !isKick && !twoPtConv && !isTimeout) {
-			playTracking (endOfPlay); //was_offense
+			playTracking (aiWasOffense); //was_offense
 		} // end of
 
 		// The ball is respotted between the hash marks.
@@ -2657,7 +2656,7 @@ public class playManager : MonoBehaviour
 		hasBall = null;
 
 		// An incomplete pass leaves the line where it was. A kickoff always respots it.
-		if ((!incomplete || twoPtConv) && !preventClocks) {
+		if ((!incomplete || twoPtConv) && !preventLineMove) {
 			setScrimmageLine (progressPos, ballXpos);
 		} else if (isKickoff) {
 			setScrimmageLine (progressPos, ballXpos);
@@ -3527,7 +3526,7 @@ public class playManager : MonoBehaviour
 	/// such as kicks, goal line and conversions override that.
 	/// </summary>
 	private void getAIplay () {
-		bool showDebug = true;
+		bool allowAIflip = true;
 		if (isTeamAoffense) {
 			bool gotNewPlay = false;
 
@@ -3631,7 +3630,7 @@ public class playManager : MonoBehaviour
 				} // end of if else
 			} // end of if else
 
-			if (showDebug) {
+			if (allowAIflip) {
 				if (Random.Range (0f, 1f) > 0.5f) {
 					need_ai_flip = true;
 				} else {
@@ -3782,7 +3781,7 @@ public class playManager : MonoBehaviour
 						} // end of if
 					} // end of if
 				} // end of if
-				if (showDebug) {
+				if (allowAIflip) {
 					if (Random.Range (0f, 1f) > 0.5f) {
 						need_ai_flip = true;
 					} else {
