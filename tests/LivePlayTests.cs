@@ -19,7 +19,7 @@ public class LivePlayTests
 		LivePlay.Kick(g, g.playersA[0]);
 	}
 
-	// J13: the snap, a pass released and caught through the hands' trigger.
+	// The snap, a pass released and caught through the hands' trigger.
 	[Fact]
 	public void SnapThrowAndCatch()
 	{
@@ -43,7 +43,7 @@ public class LivePlayTests
 		Assert.Same(receiver.transform.Find("mixamorig:RightHand"), g.football.transform.parent);
 	}
 
-	// J14: a kickoff return, a gain short of the first down and one past it.
+	// A kickoff return, a gain short of the first down and one past it.
 	[Fact]
 	public void WhistlesSpotTheBallAndCountTheDowns()
 	{

@@ -55,7 +55,7 @@ public class MatchEndTests
 
 	static string Clock(GameScene.Game g) { return g.scoreboard.quarterTimeLabel.text; }
 
-	// J15: clocks and quarters.
+	// Clocks and quarters.
 
 	[Fact]
 	public void ClockRunsThroughTheKickAndTheExpiredPlayClockCallsDelayOfGame()
@@ -220,7 +220,7 @@ public class MatchEndTests
 		Assert.True(g.playManager.isKickoff);
 	}
 
-	// J16: game end and career.
+	// Game end and career.
 
 	[Fact]
 	public void LastWhistlePaysTheRewardShowsTheSummaryAndAdvancesTheBowl()
@@ -360,7 +360,7 @@ public class MatchEndTests
 		Assert.Equal(g.menu.ptSummScript.gameCash, PlayerPrefs.GetInt("inGameCash"));
 	}
 
-	// J17: save and resume.
+	// Save and resume.
 
 	static string Shown(GameScene.Game g)
 	{
@@ -464,7 +464,7 @@ public class MatchEndTests
 		Assert.Equal(new[] { "autoPressed", "autoPressed" }, g.playbookButtFsm.Fsm.events);
 	}
 
-	// J18: training mode.
+	// Training mode.
 
 	[Fact]
 	public void TrainingBoughtAtTheHubOpensItsDrillAndReportsEachWhistle()
