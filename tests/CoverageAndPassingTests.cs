@@ -2,10 +2,10 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Three of the slips mended for issue 7, each driven from its job's entry on the game scene.</summary>
-public class SlipTests
+/// <summary>Coverage and passing in live play: a safety in zone takes a deep receiver, a pass leads a running receiver, and the AI quarterback drops back less near the goal he attacks.</summary>
+public class CoverageAndPassingTests
 {
-	public SlipTests() { PlayerPrefs.DeleteAll(); }
+	public CoverageAndPassingTests() { PlayerPrefs.DeleteAll(); }
 
 	[Fact]
 	public void UserSafetyInZoneTakesTheDeepestOpponent()
