@@ -295,7 +295,7 @@ public class assetManager : MonoBehaviour {
 
         }
 
-        //step 3: update sharedMaterials
+        //update sharedMaterials
         skinnedMesh.sharedMaterials = sharedMaterials;
 
     }
