@@ -107,7 +107,7 @@ public class defaultPlayerPrefs : MonoBehaviour {
 		PlayerPrefs.SetInt("madeTeamYet",0);
 
 		//bowl stuff
-		PlayerPrefs.SetInt("maxBowlContent",400);
+		PlayerPrefs.SetInt("maxBowlContent",maxBowlContent);
 		// Bowl progress keys start at 1 while training progress starts at 0.
 		PlayerPrefs.SetInt("currentBowlIndex",100);
 		PlayerPrefs.SetInt("maxBowlEarned",100);
