@@ -22,19 +22,19 @@ public class myTeamInfo : MonoBehaviour {
 
 		graphicsDetailLevel = PlayerPrefs.GetInt("graphicsPref");
 
-		int isStandard;
+		int shaderSetting;
 
 		// A saved value of 0, or no saved value, selects the lightweight materials.
 		if(graphicsDetailLevel == 0) {
-			isStandard = 2;
+			shaderSetting = 2;
 		}
 		else {
-			isStandard = 0;
+			shaderSetting = 0;
 		}
 
-		setSharedMaterials(playerClose, helmetClose, isStandard, true);
+		setSharedMaterials(playerClose, helmetClose, shaderSetting, true);
 
-		setSharedMaterials(playerFar, helmetFar, isStandard, false);
+		setSharedMaterials(playerFar, helmetFar, shaderSetting, false);
 	}
 
 	public void setSharedMaterials(GameObject skinnedMeshParent, GameObject helmet, int level, bool isCloseup) {
