@@ -29,7 +29,7 @@ public abstract class CardDeckInterface : MonoBehaviour
 	// Eases offsett towards index; snaps within 0.01 so it does not approach forever.
 	protected virtual void IndexUpdate()
 	{
-		offsett = Mathf.Lerp(offsett, (float)index, 0.1f * cardMoveSpeed);
+		offsett = Mathf.Lerp(offsett, index, 0.1f * cardMoveSpeed);
 		if (Mathf.Abs(offsett - index) < 0.01f)
 		{
 			offsett = index;

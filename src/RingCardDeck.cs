@@ -16,7 +16,7 @@ public class RingCardDeck : CardDeckInterface
         {
             // Each card gets an equal slice of a full circle, in radians, shifted by offsett. The
             // card at offsett sits at angle 0.
-            float degrees = ((float)i - offsett) / (float)Size() * Mathf.PI * 2f;
+            float degrees = (i - offsett) / Size() * Mathf.PI * 2f;
             // The ring lies flat in the XZ plane. The negation puts the angle-0 card at -radius on
             // z.
             Vector3 pos = new Vector3(Mathf.Sin(degrees), 0f, Mathf.Cos(degrees)) * -radius;
@@ -46,7 +46,7 @@ public class RingCardDeck : CardDeckInterface
             return;
         }
 
-        float targetAngle = ((float)index / (float)cards.Count) * 360f;
+        float targetAngle = ((float)index / cards.Count) * 360f;
 
         float currentAngle = ((offsett / cards.Count) * 360f);
 
@@ -73,7 +73,7 @@ public class RingCardDeck : CardDeckInterface
             }
 
             // This converts degrees back into card units for ReArrangeCards.
-            offsett = (currentAngle / 360f) * (float)cards.Count;
+            offsett = (currentAngle / 360f) * cards.Count;
         }
     }
 }

@@ -298,8 +298,8 @@ public class defaultPlayerPrefs : MonoBehaviour {
 	//changing max level of skill
 	//increase or decrease
 	private void refactorUserSkills(int newMaxLevel, int previousMaxLevel){
-		float n=(float)newMaxLevel;
-		float p=(float)previousMaxLevel;
+		float n=newMaxLevel;
+		float p=previousMaxLevel;
 		// With no saved previous cap (0) the skills are kept as they are.
 		float ratio=p>0 ? n/p : 1f;
 
@@ -319,7 +319,7 @@ public class defaultPlayerPrefs : MonoBehaviour {
 	//helper that does the multiplication
 	private void refactor(string key,float ratio){
 		int v=PlayerPrefs.GetInt(key);
-		float f=(float)v;
+		float f=v;
 
 		// RoundToInt rounds halves to even, so 2.5 becomes 2 and 3.5 becomes 4.
 		PlayerPrefs.SetInt(key,Mathf.RoundToInt(f*ratio));
