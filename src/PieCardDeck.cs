@@ -16,10 +16,10 @@ public class PieCardDeck : CardDeckInterface
         {
             // Each card gets an equal slice of a full circle, in radians, shifted by offsett. For
             // example, with Size() 4 and offsett 1, card 1 sits at 0 and card 2 at π/2.
-            float degrees = (i - offsett) / Size() * Mathf.PI * 2f;
+            float radians = (i - offsett) / Size() * Mathf.PI * 2f;
             // The negation puts the angle-0 card at -radius on y. The small per-index z step keeps
             // overlapping cards at different depths.
-            Vector3 pos = new Vector3(Mathf.Sin(degrees), Mathf.Cos(degrees), i * -0.001f) * -radius;
+            Vector3 pos = new Vector3(Mathf.Sin(radians), Mathf.Cos(radians), i * -0.001f) * -radius;
 
             if (cards[i] != null)
             {

@@ -16,10 +16,10 @@ public class RingCardDeck : CardDeckInterface
         {
             // Each card gets an equal slice of a full circle, in radians, shifted by offsett. The
             // card at offsett sits at angle 0.
-            float degrees = (i - offsett) / Size() * Mathf.PI * 2f;
+            float radians = (i - offsett) / Size() * Mathf.PI * 2f;
             // The ring lies flat in the XZ plane. The negation puts the angle-0 card at -radius on
             // z.
-            Vector3 pos = new Vector3(Mathf.Sin(degrees), 0f, Mathf.Cos(degrees)) * -radius;
+            Vector3 pos = new Vector3(Mathf.Sin(radians), 0f, Mathf.Cos(radians)) * -radius;
 
             if (cards[i] != null)
             {
