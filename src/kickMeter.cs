@@ -63,25 +63,25 @@ public class kickMeter : MonoBehaviour {
 	public void activateKickMeters() {
 		levelOfDiff = PlayerPrefs.GetInt("levelOfDiff");
 
-		float LO1 = 1.0f;
-		float LO2 = 1.0f;
+		float loopTimeMin = 1.0f;
+		float loopTimeMax = 1.0f;
 		switch (levelOfDiff) { //0=easy, 1=med, 2=hard
 			case 0:
-				LO1 = 0.8f;
-				LO2 = 1.05f;
+				loopTimeMin = 0.8f;
+				loopTimeMax = 1.05f;
 				break;
 			case 1:
-				LO1 = 0.65f;
-				LO2 = 0.85f;
+				loopTimeMin = 0.65f;
+				loopTimeMax = 0.85f;
 				break;
 			case 2:
-				LO1 = 0.55f;
-				LO2 = 0.8f;
+				loopTimeMin = 0.55f;
+				loopTimeMax = 0.8f;
 				break;
 		}
 
 		// Each kick gets a random period in the level's range, e.g. 0.65 to 0.85 s on medium.
-		loopTime = Random.Range(LO1, LO2);
+		loopTime = Random.Range(loopTimeMin, loopTimeMax);
 
 		kickM_parent.SetActive(true);
 		aimP_parent.SetActive(true);
