@@ -803,19 +803,19 @@ public partial class playerControl : MonoBehaviour {
 		            anim.SetFloat(reactDirParam, direction);
 		        }
 	        	float distance = Vector3.Distance(transform.position, runDir);
-	        	int lengthLength = 0;
+	        	int jogLength = 0;
 	        	// The jog length is set in buckets of distance: under 10 gives 4, under 22 gives
 	        	// 8, under 36 gives 16, and otherwise 20.
 	        	if(distance < 10){
-	        		lengthLength = 4;
+	        		jogLength = 4;
 	        	} else if(distance < 22){
-	        		lengthLength = 8;
+	        		jogLength = 8;
 	        	} else if(distance < 36){
-	        		lengthLength = 16;
+	        		jogLength = 16;
 	        	} else {
-	        		lengthLength = 20;
+	        		jogLength = 20;
 	        	}
-	        	anim.SetInteger(jogBackLength, lengthLength);
+	        	anim.SetInteger(jogBackLength, jogLength);
 	        	float rando = Random.Range(0f, 1f);
 	        	if(rando < 0.33f){
 	        		idleBlend = 3.5f;		        	

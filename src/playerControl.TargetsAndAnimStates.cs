@@ -224,11 +224,11 @@ public partial class playerControl : MonoBehaviour {
                     if (isPassPlay && !ballAway) {
                         float offset = 0.2f;
 
-                        Vector3 dir4 = Vector3.Normalize(targetPlayerTrans.position - shieldTransform.position);
+                        Vector3 shieldToTarget = Vector3.Normalize(targetPlayerTrans.position - shieldTransform.position);
 
                         // The blocker aims 0.2 short of the target on the shield's side, which
                         // places him between the rusher and the shield.
-                        targetPosition = targetPlayerTrans.position - offset * dir4;
+                        targetPosition = targetPlayerTrans.position - offset * shieldToTarget;
 
                         if (isZonePosition) {
                             float targetZ = targetPlayerTrans.position.z;
@@ -261,17 +261,17 @@ public partial class playerControl : MonoBehaviour {
 
                                 // On run plays, gap blockers drive 10 units out from the shield
                                 // along the line from the shield to themselves.
-                                Vector3 dir5 = Vector3.Normalize(transform.position - shieldTransform.position);
+                                Vector3 shieldToMe = Vector3.Normalize(transform.position - shieldTransform.position);
 
                                 float charge = 10f;
 
-                                targetPosition = shieldTransform.position + charge * dir5;
+                                targetPosition = shieldTransform.position + charge * shieldToMe;
                             } else {
-                                float offset2 = 0.2f;
+                                float offset = 0.2f;
 
-                                Vector3 dir6 = Vector3.Normalize(targetPlayerTrans.position - shieldTransform.position);
+                                Vector3 shieldToTarget = Vector3.Normalize(targetPlayerTrans.position - shieldTransform.position);
 
-                                targetPosition = targetPlayerTrans.position - offset2 * dir6;
+                                targetPosition = targetPlayerTrans.position - offset * shieldToTarget;
                             }
                         }
                     }
@@ -377,9 +377,9 @@ public partial class playerControl : MonoBehaviour {
                 } else {
                     float offset = 0.2f;
 
-					Vector3 dir3 = Vector3.Normalize (targetPlayerTrans.position - shieldTransform.position);
+					Vector3 shieldToTarget = Vector3.Normalize (targetPlayerTrans.position - shieldTransform.position);
 
-                    targetPosition = targetPlayerTrans.position - offset * dir3;
+                    targetPosition = targetPlayerTrans.position - offset * shieldToTarget;
                 }
             }
         }
@@ -732,16 +732,16 @@ public partial class playerControl : MonoBehaviour {
     private void checkKnockDownEnded() {
         baseLayerCurrentTransition = anim.GetAnimatorTransitionInfo(0);
         if (baseLayerCurrentTransition.nameHash == knockedDownEndTransition || baseLayerCurrentTransition.nameHash == knockedDownEndTransition2) {
-            float xx = getFacingDir(Vector3.zero, Vector3.zero, false);
+            float facing = getFacingDir(Vector3.zero, Vector3.zero, false);
             // A tackled blend above 0.5 means the player lies the other way, so facing turns 180
             // and wraps into 0 to 360. Example: 250 becomes 70.
             if (anim.GetFloat(tackledBlend) > 0.5f) {
-                xx += 180f;
-                if (xx > 360f) {
-                    xx -= 360f;
+                facing += 180f;
+                if (facing > 360f) {
+                    facing -= 360f;
                 }
             }
-            anim.SetFloat(facingParameter, xx);
+            anim.SetFloat(facingParameter, facing);
             clearTackleAndBlock();
             almostTackle = false;
         }
@@ -831,16 +831,16 @@ public partial class playerControl : MonoBehaviour {
             spinMove = false;
 
             if (avoidedTackle) {
-                bool xx = false;
+                bool multiFlag = false;
                 // The combo multiplier grows only if this avoid came within comboThresh of the
                 // last one. The timer resets only on that path.
                 if (comboTimer < comboThresh) {
                     comboMult++;
-                    xx = true;
+                    multiFlag = true;
                     comboTimer = 0f;
                 }
                 // Each completed avoid scores 100, flagged as a combo when the multiplier grew.
-                scored(100, xx);
+                scored(100, multiFlag);
                 avoidedTackle = false;
             }
             enableSpin_pts = false;
@@ -865,13 +865,13 @@ public partial class playerControl : MonoBehaviour {
         if (baseLayerCurrentTransition.nameHash == diveRollEnd || baseLayerCurrentTransition.nameHash == diveRollEnd2 || baseLayerCurrentTransition.nameHash == diveRollEnd3) {
             diveRoll = false;
             if (avoidedTackle) {
-                bool xx = false;
+                bool multiFlag = false;
                 if (comboTimer < comboThresh) {
                     comboMult++;
-                    xx = true;
+                    multiFlag = true;
                     comboTimer = 0f;
                 }
-                scored(100, xx);
+                scored(100, multiFlag);
                 avoidedTackle = false;
             }
 

@@ -1205,7 +1205,7 @@ public partial class playerControl : MonoBehaviour {
 						} else { //ball carriers that aren't SG Qb
 							if (!needHandoff || playerIndex != 1) {
 								if (avoidMe != null) {
-									Vector3 tmp_vec = avoidMe.position - transform.position;
+									Vector3 toAvoid = avoidMe.position - transform.position;
 									float distToAvoid = Vector3.Distance (avoidMe.position, transform.position);
 									float distToEndzone = scrimmageLine.position.z - transform.position.z;
 									float distToGoalLine = Mathf.Abs((-endZoneZ) - transform.position.z);
@@ -1215,32 +1215,32 @@ public partial class playerControl : MonoBehaviour {
 									if (ai_useStiffTimer > 0.5f) { //Roll random to see if I should StiffArm
 										ai_useStiffTimer = 0;
 										float rt_timerRandThresh = 0;
-										float rt_tmp1 = 0;
-										float rt_tmp2 = 1;
+										float rt_minChance = 0;
+										float rt_maxChance = 1;
 										switch(levelOfDiff){ //will calculate which range the skill percent falls into and lerp there
 											case 0:
-												rt_tmp1 = 0.33f;
-												rt_tmp2 = 0.8f;
+												rt_minChance = 0.33f;
+												rt_maxChance = 0.8f;
 												break;
 											case 1:
-												rt_tmp1 = 0.5f;
-												rt_tmp2 = 0.9f;
+												rt_minChance = 0.5f;
+												rt_maxChance = 0.9f;
 												break;
 											case 2:
-												rt_tmp1 = 0.66f;
-												rt_tmp2 = 0.95f;
+												rt_minChance = 0.66f;
+												rt_maxChance = 0.95f;
 												break;
 										}
 										// The chance goes from the low to the high end for the
 										// difficulty as rushing skill rises; at level 1 and skill
 										// 0.5 it is 0.7.
-										rt_timerRandThresh = Mathf.Lerp(rt_tmp1, rt_tmp2, rushingSkill_pct);
+										rt_timerRandThresh = Mathf.Lerp(rt_minChance, rt_maxChance, rushingSkill_pct);
 										if (Random.Range (0f, 1f) < rt_timerRandThresh) {
 											ai_useStiffArm = true;
 										}
 									}
 									if (!stiffArm && !spinMove && !knockedDown && !stiffArmCooldown && !diveRoll && ai_useStiffArm) {
-										float angDier = Vector3.Angle (hipsTransform.forward, tmp_vec);
+										float angDier = Vector3.Angle (hipsTransform.forward, toAvoid);
 										// Stiff arm needs the defender within 3.3 units and
 										// roughly to the side, at an angle between sa_angle_zone
 										// and 180 minus it.
@@ -1273,7 +1273,7 @@ public partial class playerControl : MonoBehaviour {
 										}
 									}
 									if (!spinMove && !startSpin && !startDiveRoll && !diveRoll) {
-										float angDier = Vector3.Angle (hipsTransform.forward, tmp_vec);
+										float angDier = Vector3.Angle (hipsTransform.forward, toAvoid);
 										if ((distToAvoid < 5.5f && distToAvoid > 2.6f && angDier < (sa_angle_zone + 8) && distToEndzone > -0.3f) || 
 											(stuckAndRunBack && !doSpinForce)) { //angle between direction I am running to direction I am going to avoid, pos = I'm in front
 											spinMove_ai ();

@@ -991,14 +991,14 @@ public partial class playerControl : MonoBehaviour {
 		}
 		Vector3 normal_to_def = Vector3.zero;
 		float moveAmount = 1f;
-		float oddScramble = 10f;
+		float maxMoveAmount = 10f;
 		if (getOpenRec) {  //estimated future position, use speed to calculate distance
 			normal_to_def = Vector3.Normalize (rec - defRec);
 			// A receiver getting open is led away from his defender by up to half his speed times
 			// the flight time, minus the gap he already has.
-			oddScramble = 0.5f * rec_speed * airT;
-			moveAmount = oddScramble - distDefQ;
-			moveAmount = Mathf.Clamp (moveAmount, 0f, oddScramble);
+			maxMoveAmount = 0.5f * rec_speed * airT;
+			moveAmount = maxMoveAmount - distDefQ;
+			moveAmount = Mathf.Clamp (moveAmount, 0f, maxMoveAmount);
 			target = rec + normal_to_def * moveAmount;
 			target = new Vector3 (target.x, releaseHeight, target.z);
 		} else {  //player not moving toward ball
