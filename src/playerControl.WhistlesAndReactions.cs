@@ -266,7 +266,7 @@ public partial class playerControl : MonoBehaviour {
 		bool forwardPass = false;
 		bool oobEnd = false;
 		bool tackled = false;
-		bool downed = false;
+		bool touchdown = false;
 		bool isToDeadBall = false;
 		bool sidelineCrossed = false;
 		// A step out of bounds right after a catch is treated as a forward pass. That turns it
@@ -311,7 +311,7 @@ public partial class playerControl : MonoBehaviour {
 				if (!pastLineSignal) {
 					ranPastLineCheck (ballz);
 				}
-				downed = touchdownCheck (ballz);
+				touchdown = touchdownCheck (ballz);
 			}
 		}
 
@@ -336,9 +336,9 @@ public partial class playerControl : MonoBehaviour {
 			preventReaction = true;
 			if (sidelineCrossed) {  //kickoff penalty
 				if (debugOn) {
-					playManagerScript.whistle ("debug: penalty kickoff crossed sideline", false, firstDown, whistlePos, footballTransform.position.x, downed, false, false, true, false, false); 
+					playManagerScript.whistle ("debug: penalty kickoff crossed sideline", false, firstDown, whistlePos, footballTransform.position.x, touchdown, false, false, true, false, false); 
 				} else {
-					playManagerScript.whistle ("Kickoff Penalty", false, firstDown, whistlePos, footballTransform.position.x, downed, false, false, true, false, false);
+					playManagerScript.whistle ("Kickoff Penalty", false, firstDown, whistlePos, footballTransform.position.x, touchdown, false, false, true, false, false);
 				}
 			} else {  //all other dead ball
 				bool isKickoffOOB = false;
@@ -351,9 +351,9 @@ public partial class playerControl : MonoBehaviour {
 					playManagerScript.touchback (true);
 				} else {
 					if (debugOn) {
-						playManagerScript.whistle ("debug: Downed the ball", false, firstDown, whistlePos, footballTransform.position.x, downed, false, false, false, false, true); 
+						playManagerScript.whistle ("debug: Downed the ball", false, firstDown, whistlePos, footballTransform.position.x, touchdown, false, false, false, false, true); 
 					} else {
-						playManagerScript.whistle ("Downed", false, firstDown, whistlePos, footballTransform.position.x, downed, false, false, false, false, true);
+						playManagerScript.whistle ("Downed", false, firstDown, whistlePos, footballTransform.position.x, touchdown, false, false, false, false, true);
 					}
 					playManagerScript.kickReturnPos = football.transform.position;
 				}
@@ -364,9 +364,9 @@ public partial class playerControl : MonoBehaviour {
 				//no more two pt conv
 				playManagerScript.pauseClockEvent = false;
 				if (debugOn) {
-					playManagerScript.whistle ("debug: Pass Incomplete, missed 2 pt conv.", forwardPass, firstDown, forwardProgressPos, footballTransform.position.x, downed, false, false, false, false, false); 
+					playManagerScript.whistle ("debug: Pass Incomplete, missed 2 pt conv.", forwardPass, firstDown, forwardProgressPos, footballTransform.position.x, touchdown, false, false, false, false, false); 
 				} else {
-					playManagerScript.whistle ("Missed 2 pt conversion", forwardPass, firstDown, forwardProgressPos, footballTransform.position.x, downed, false, false, false, false, false);
+					playManagerScript.whistle ("Missed 2 pt conversion", forwardPass, firstDown, forwardProgressPos, footballTransform.position.x, touchdown, false, false, false, false, false);
 				}
 			} else {
 				
@@ -377,12 +377,12 @@ public partial class playerControl : MonoBehaviour {
 				}
 				
 				if (debugOn) {
-					playManagerScript.whistle ("debug: Pass Incomplete, Out of Bounds", forwardPass, firstDown, forwardProgressPos, footballTransform.position.x, downed, false, false, false, false, false); 
+					playManagerScript.whistle ("debug: Pass Incomplete, Out of Bounds", forwardPass, firstDown, forwardProgressPos, footballTransform.position.x, touchdown, false, false, false, false, false); 
 				} else {
-					playManagerScript.whistle ("Out of Bounds", forwardPass, firstDown, forwardProgressPos, footballTransform.position.x, downed, false, false, false, false, false);
+					playManagerScript.whistle ("Out of Bounds", forwardPass, firstDown, forwardProgressPos, footballTransform.position.x, touchdown, false, false, false, false, false);
 				}
 			}
-		} else if (downed) {
+		} else if (touchdown) {
 			preventReaction = false; //allow for reactionAnimation
 			bool twoPtConv = playManagerScript.twoPtConv;
 			// Reaching the end zone during a two-point try scores two points instead of a
@@ -408,12 +408,12 @@ public partial class playerControl : MonoBehaviour {
 				}
 				if (debugOn) {
 					if (isUserTeam) {
-						playManagerScript.whistle ("debug: TOUCHDOWN user team", forwardPass, firstDown, forwardProgressPos, footballTransform.position.x, downed, false, false, false, false, false); 
+						playManagerScript.whistle ("debug: TOUCHDOWN user team", forwardPass, firstDown, forwardProgressPos, footballTransform.position.x, touchdown, false, false, false, false, false); 
 					} else {  
-						playManagerScript.whistle ("debug: TOUCHDOWN AI team", forwardPass, firstDown, forwardProgressPos, footballTransform.position.x, downed, false, false, false, false, false);  
+						playManagerScript.whistle ("debug: TOUCHDOWN AI team", forwardPass, firstDown, forwardProgressPos, footballTransform.position.x, touchdown, false, false, false, false, false);  
 					}
 				} else {
-					playManagerScript.whistle ("TOUCHDOWN", forwardPass, firstDown, forwardProgressPos, footballTransform.position.x, downed, false, false, false, false, false);
+					playManagerScript.whistle ("TOUCHDOWN", forwardPass, firstDown, forwardProgressPos, footballTransform.position.x, touchdown, false, false, false, false, false);
 				}
 				// The catch credit takes priority, so a receiver who scores counts as a passing TD
 				// even if imTheRusher is also set.
@@ -433,7 +433,7 @@ public partial class playerControl : MonoBehaviour {
 				bigReaction ();
 			}
 			
-		} else if (oobEnd) { //and not forward pass or downed
+		} else if (oobEnd) { //and not forward pass or touchdown
 			bool twoPtConv = playManagerScript.twoPtConv;
 			// Running out of bounds in the field of play is a normal stop. Doing it from the
 			// team's own end zone goes to a touchback or a safety.
@@ -441,15 +441,15 @@ public partial class playerControl : MonoBehaviour {
 				if (twoPtConv) {
 					playManagerScript.pauseClockEvent = false; //no more two pt conv
 					if (debugOn) {
-						playManagerScript.whistle ("debug: Ran Out of Bounds, missed 2 pts", forwardPass, firstDown, forwardProgressPos, footballTransform.position.x, downed, false, true, false, false, false);
+						playManagerScript.whistle ("debug: Ran Out of Bounds, missed 2 pts", forwardPass, firstDown, forwardProgressPos, footballTransform.position.x, touchdown, false, true, false, false, false);
 					} else {
-						playManagerScript.whistle ("Missed 2 pt conversion", forwardPass, firstDown, forwardProgressPos, footballTransform.position.x, downed, false, true, false, false, false);
+						playManagerScript.whistle ("Missed 2 pt conversion", forwardPass, firstDown, forwardProgressPos, footballTransform.position.x, touchdown, false, true, false, false, false);
 					}
 				} else {
 					if (debugOn) {
-						playManagerScript.whistle ("debug: Ran Out of Bounds", forwardPass, firstDown, forwardProgressPos, footballTransform.position.x, downed, false, true, false, false, false); //includes potential first down
+						playManagerScript.whistle ("debug: Ran Out of Bounds", forwardPass, firstDown, forwardProgressPos, footballTransform.position.x, touchdown, false, true, false, false, false); //includes potential first down
 					} else {
-						playManagerScript.whistle (string.Empty, forwardPass, firstDown, forwardProgressPos, footballTransform.position.x, downed, false, true, false, false, false); //includes potential first down
+						playManagerScript.whistle (string.Empty, forwardPass, firstDown, forwardProgressPos, footballTransform.position.x, touchdown, false, true, false, false, false); //includes potential first down
 					}
 					if (firstDown) {
 						firstDownReaction ();
@@ -461,9 +461,9 @@ public partial class playerControl : MonoBehaviour {
 				if(twoPtConv){
 					playManagerScript.pauseClockEvent = false; //no more two pt conv
 					if (debugOn) {
-						playManagerScript.whistle ("debug: Ran Out of Bounds, missed 2 pts", forwardPass, firstDown, forwardProgressPos, footballTransform.position.x, downed, false, true, false, false, false);
+						playManagerScript.whistle ("debug: Ran Out of Bounds, missed 2 pts", forwardPass, firstDown, forwardProgressPos, footballTransform.position.x, touchdown, false, true, false, false, false);
 					} else {
-						playManagerScript.whistle ("Missed 2 pt conversion", forwardPass, firstDown, forwardProgressPos, footballTransform.position.x, downed, false, true, false, false, false);
+						playManagerScript.whistle ("Missed 2 pt conversion", forwardPass, firstDown, forwardProgressPos, footballTransform.position.x, touchdown, false, true, false, false, false);
 					}
 				} else {
 					// Kicks, punts and interceptions caught in the team's own end zone give a
@@ -490,15 +490,15 @@ public partial class playerControl : MonoBehaviour {
 				if (twoPtConv) {
 					playManagerScript.pauseClockEvent = false; //no more two pt conv
 					if (debugOn) {
-						playManagerScript.whistle ("debug: Tackled, missed 2 pt conv.", forwardPass, firstDown, forwardProgressPos, footballTransform.position.x, downed, false, false, false, false, false); 
+						playManagerScript.whistle ("debug: Tackled, missed 2 pt conv.", forwardPass, firstDown, forwardProgressPos, footballTransform.position.x, touchdown, false, false, false, false, false); 
 					} else {
-						playManagerScript.whistle ("Missed 2 pt conversion", forwardPass, firstDown, forwardProgressPos, footballTransform.position.x, downed, false, false, false, false, false);
+						playManagerScript.whistle ("Missed 2 pt conversion", forwardPass, firstDown, forwardProgressPos, footballTransform.position.x, touchdown, false, false, false, false, false);
 					}
 				} else {
 					if (debugOn) {
-						playManagerScript.whistle ("debug: Tackled", forwardPass, firstDown, forwardProgressPos, footballTransform.position.x, downed, false, false, false, false, false); 
+						playManagerScript.whistle ("debug: Tackled", forwardPass, firstDown, forwardProgressPos, footballTransform.position.x, touchdown, false, false, false, false, false); 
 					} else {
-						playManagerScript.whistle (string.Empty, forwardPass, firstDown, forwardProgressPos, footballTransform.position.x, downed, false, false, false, false, false);
+						playManagerScript.whistle (string.Empty, forwardPass, firstDown, forwardProgressPos, footballTransform.position.x, touchdown, false, false, false, false, false);
 					}
 					if (firstDown) {
 						firstDownReaction ();
@@ -515,9 +515,9 @@ public partial class playerControl : MonoBehaviour {
 				if(twoPtConv){
 					playManagerScript.pauseClockEvent = false; //no more two pt conv
 					if (debugOn) {
-						playManagerScript.whistle ("debug: Tackled, missed 2 pt conv.", forwardPass, firstDown, forwardProgressPos, footballTransform.position.x, downed, false, false, false, false, false); 
+						playManagerScript.whistle ("debug: Tackled, missed 2 pt conv.", forwardPass, firstDown, forwardProgressPos, footballTransform.position.x, touchdown, false, false, false, false, false); 
 					} else {
-						playManagerScript.whistle ("Missed 2 pt conversion", forwardPass, firstDown, forwardProgressPos, footballTransform.position.x, downed, false, false, false, false, false);
+						playManagerScript.whistle ("Missed 2 pt conversion", forwardPass, firstDown, forwardProgressPos, footballTransform.position.x, touchdown, false, false, false, false, false);
 					}
 				} else {
 					if(playManagerScript.isKickoff || playManagerScript.isPunt || (ourEndzoneMishap && intercepted)){ //if caught int, then touchback instead of safety - also true if opposite field rolls into endzone
@@ -555,17 +555,17 @@ public partial class playerControl : MonoBehaviour {
 	}
 
 	private bool touchdownCheck(float ballZ){
-		bool downed = false;
+		bool touchdown = false;
 		if (isUserTeam) {
 			if (ballZ > endZoneZ) {
-				downed = true;
+				touchdown = true;
 			}
 		} else {
 			if (ballZ < -endZoneZ) {
-				downed = true;
+				touchdown = true;
 			}
 		}
-		return downed;
+		return touchdown;
 	}
 
 	/// <summary>
