@@ -1161,7 +1161,7 @@ private void releaseBall()
       if(catchSpotOnLine < defenderVelThresh*maxSpeed*1.5f && qbAhead && i == closestDefender && catchSpotOnLine < 4.5f)
 	{
 	  //defender in the way, throw higher
-	  float speedBoost = 1.1f;
+	  float interceptAfterDrag = 1.1f;
 	  
 	  // Arc height goes from 0.8*relDist + ballHeight (kept within 3..35) toward 3 + ballHeight as
 	  // the defender's distance nears half the throw distance. Example: relDist 20 and
@@ -1170,7 +1170,7 @@ private void releaseBall()
 	  float throanHeight = Mathf.Lerp(Mathf.Clamp(0.8f*relDist + ballHeight, 3, 35), 3 + ballHeight, relCatchDist/(0.5f*relDist));
 	  // Flight time comes from the time to fall from the arc height, t = sqrt(2h/g), stretched by
 	  // 1.1. Example: h = 17.25 gives about 1.88 s * 1.1 = 2.07 s.
-	  ballTimeInAirGoal = speedBoost*Mathf.Sqrt(2*throanHeight/9.81f);
+	  ballTimeInAirGoal = interceptAfterDrag*Mathf.Sqrt(2*throanHeight/9.81f);
 	  
 	  if(!receiverOpen)
 	    {

@@ -566,21 +566,21 @@ public partial class playerControl : MonoBehaviour {
         // Safeties add a random depth cushion. At skill 0 it is 0 to 5, and at skill 1 it is 5 to
         // 15. It is negated for the user team, which defends toward -z.
         if (isSafety ) {
-            float leftMin = 0f;
-            float leftMax = 5f;
-            float easyMax = 5f;
-            float easyMin = 15f;
+            float nearMin = 0f;
+            float nearMax = 5f;
+            float farMin = 5f;
+            float farMax = 15f;
             if (isUserTeam) {
-                leftMin = -leftMin;
-                leftMax = -leftMax;
-                easyMax = -easyMax;
-                easyMin = -easyMin;
+                nearMin = -nearMin;
+                nearMax = -nearMax;
+                farMin = -farMin;
+                farMax = -farMax;
             }
 
-            float leftDefault = Mathf.Lerp(leftMin, leftMax, passDefenseSkill_pct);
-            float leftHard = Mathf.Lerp(easyMax, easyMin, passDefenseSkill_pct);
+            float nearDepth = Mathf.Lerp(nearMin, nearMax, passDefenseSkill_pct);
+            float farDepth = Mathf.Lerp(farMin, farMax, passDefenseSkill_pct);
 
-            zoneZbuffer = UnityEngine.Random.Range(leftDefault, leftHard);
+            zoneZbuffer = UnityEngine.Random.Range(nearDepth, farDepth);
             extraOff = new Vector3(0f, 0f, zoneZbuffer);
         }
         

@@ -1207,7 +1207,7 @@ public partial class playerControl : MonoBehaviour {
 								if (avoidMe != null) {
 									Vector3 toAvoid = avoidMe.position - transform.position;
 									float distToAvoid = Vector3.Distance (avoidMe.position, transform.position);
-									float distToEndzone = scrimmageLine.position.z - transform.position.z;
+									float distPastLine = scrimmageLine.position.z - transform.position.z;
 									float distToGoalLine = Mathf.Abs((-endZoneZ) - transform.position.z);
 									ai_useStiffTimer += Time.deltaTime;
 									// Every 0.5 seconds the AI rolls whether it may stiff-arm;
@@ -1250,7 +1250,7 @@ public partial class playerControl : MonoBehaviour {
 									}
 									float curMagnitude = myCharControl.velocity.magnitude;
 									bool stuckAndRunBack = false;
-									bool doSpinForce = false;
+									bool doDiveForce = false;
 									if (curMagnitude < 2.5f) {
 										stuckTimer = stuckTimer + Time.deltaTime;
 									}
@@ -1258,24 +1258,24 @@ public partial class playerControl : MonoBehaviour {
 										// A stuck carrier picks a dive roll with base chance 0.1,
 										// plus 0.4 near or past the first-down line and plus 0.4
 										// near the goal line, up to 0.9; otherwise it spins.
-										float spin_rand = 0.1f; //10%
+										float dive_rand = 0.1f; //10%
 										float deltaAhead_1 = firstDownGoalLine.position.z - transform.position.z;
 										stuckAndRunBack = true;
 										stuckTimer = 0;
 										if (deltaAhead_1 > -2) {
-											spin_rand = spin_rand + 0.4f;
+											dive_rand = dive_rand + 0.4f;
 										}
 										if (distToGoalLine < 2) {
-											spin_rand = spin_rand + 0.4f;
+											dive_rand = dive_rand + 0.4f;
 										}
-										if (Random.Range (0f, 1f) < spin_rand) {
-											doSpinForce = true;
+										if (Random.Range (0f, 1f) < dive_rand) {
+											doDiveForce = true;
 										}
 									}
 									if (!spinMove && !startSpin && !startDiveRoll && !diveRoll) {
 										float angDier = Vector3.Angle (hipsTransform.forward, toAvoid);
-										if ((distToAvoid < 5.5f && distToAvoid > 2.6f && angDier < (sa_angle_zone + 8) && distToEndzone > -0.3f) || 
-											(stuckAndRunBack && !doSpinForce)) { //angle between direction I am running to direction I am going to avoid, pos = I'm in front
+										if ((distToAvoid < 5.5f && distToAvoid > 2.6f && angDier < (sa_angle_zone + 8) && distPastLine > -0.3f) || 
+											(stuckAndRunBack && !doDiveForce)) { //angle between direction I am running to direction I am going to avoid, pos = I'm in front
 											spinMove_ai ();
 											stuckAndRunBack = false;
 										}
@@ -1284,7 +1284,7 @@ public partial class playerControl : MonoBehaviour {
 										// Within 2 units of the goal line with the defender
 										// further upfield, the carrier dives regardless of being
 										// stuck.
-										if ((stuckAndRunBack && doSpinForce) ||
+										if ((stuckAndRunBack && doDiveForce) ||
 										 	(distToGoalLine < 2 && avoidMe.position.z > transform.position.z)) { //if stuck near goal line and defender is ahead of me or just going in straight behind me
 											diveRoll_ai ();
 										}
