@@ -1102,8 +1102,7 @@ private void releaseBall()
   //out of bounds
   if(Mathf.Abs(throwDestination.x) > sidelineX)
     {
-      Vector3 inBoundsGoal = throwDestination;
-      throwDestination = outOfBoundsCorrection(inBoundsGoal, catchVector);
+      throwDestination = outOfBoundsCorrection(throwDestination, catchVector);
     }
   
   float relDist = Vector3.Distance(throwDestination, throwPosition);
@@ -1190,8 +1189,7 @@ private void releaseBall()
   //out of bounds
   if(Mathf.Abs(throwDestination.x) > sidelineX)
     {
-      Vector3 inBoundsGoal = throwDestination;
-      throwDestination = outOfBoundsCorrection(inBoundsGoal, catchVector);
+      throwDestination = outOfBoundsCorrection(throwDestination, catchVector);
     }
   
   //don't throw past end endzone

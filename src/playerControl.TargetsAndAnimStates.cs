@@ -1158,8 +1158,7 @@ public partial class playerControl : MonoBehaviour {
 					if (targetPlayerTrans != null) {
                         // A covering defender with any pass defence skill aims halfway between the
                         // catch point and the receiver.
-                        Vector3 diff = 0.5f * (ballCatchPosition - targetPlayerTrans.position) + targetPlayerTrans.position;
-						res = diff;
+                        res = 0.5f * (ballCatchPosition - targetPlayerTrans.position) + targetPlayerTrans.position;
 					} else {
 						// Without a receiver, the defender aims 0.5 short of the catch z, nudged
 						// by 15% of his x gap to the ball.

@@ -1006,8 +1006,7 @@ public partial class playerControl : MonoBehaviour {
 		}
 
 		if (Mathf.Abs (target.x) > sidelineX) { //push towards bottom center of field
-			Vector3 targ2 = target;
-			target = outOfBoundsCorrection (targ2, rec);
+			target = outOfBoundsCorrection (target, rec);
 		}
 
 		float distTargetUpdate = Vector3.Distance (target, shooter);  //changed target means changed distance
@@ -1049,8 +1048,7 @@ public partial class playerControl : MonoBehaviour {
 			
 		// The out-of-bounds correction is repeated because the lob may have moved the target.
 		if (Mathf.Abs (target.x) > sidelineX) {  //push towards bottom center of field
-			Vector3 targ3 = target;
-			target = outOfBoundsCorrection (targ3, rec);
+			target = outOfBoundsCorrection (target, rec);
 		}
 
 		// Only the -z end is capped here.
