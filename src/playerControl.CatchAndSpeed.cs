@@ -678,23 +678,21 @@ public partial class playerControl : MonoBehaviour {
         football.transform.parent = null;
 
         //calculate horizontal movement and speed
-        float ftballHoriz = 0.0f;
-        float ftballVert = 0.0f;
+        float ftballDistZ = 0.0f;
+        float ftballDistX = 0.0f;
         float ftballHeight = 0.0f;
-        float ballHorizSpeed = 0.0f;
-        float ballVertSpeed = 0.0f;
+        float ballSpeedX = 0.0f;
+        float ballSpeedZ = 0.0f;
         float ballVertSpeed_grav = 0.0f;
 
 
-        // ftballHoriz holds the z offset and ftballVert the x offset. ballHorizSpeed therefore
-        // becomes the x velocity and ballVertSpeed the z velocity.
-        ftballHoriz = ballLandPos.z - ballPos.z;  //horizontal distance where traveling z dir only
-        ftballVert = ballLandPos.x - ballPos.x;
+        ftballDistZ = ballLandPos.z - ballPos.z;  //horizontal distance where traveling z dir only
+        ftballDistX = ballLandPos.x - ballPos.x;
 
         ftballHeight = ballPos.y - ballLandPos.y;
 
-        ballHorizSpeed = ftballVert / ballLandTime;
-        ballVertSpeed = ftballHoriz / ballLandTime;
+        ballSpeedX = ftballDistX / ballLandTime;
+        ballSpeedZ = ftballDistZ / ballLandTime;
 
         // The vertical speed that lands the ball after ballLandTime under gravity 9.81: vy = (-h +
         // 4.905 t²) / t. Example: dropping 1.9 over 1.0 s needs vy = 3.005 upward.
@@ -705,13 +703,13 @@ public partial class playerControl : MonoBehaviour {
         footballControlScript.resetDrag();
 
         footballRbody.isKinematic = false;
-        footballRbody.velocity = new Vector3(ballHorizSpeed, ballVertSpeed_grav, ballVertSpeed);
+        footballRbody.velocity = new Vector3(ballSpeedX, ballVertSpeed_grav, ballSpeedZ);
             
         // Raises the angular velocity cap so the random torque gives a visible tumble.
         footballRbody.maxAngularVelocity = 50.0f;
         footballRbody.AddRelativeTorque(new Vector3(Random.Range(-6.0f,6.0f), Random.Range(-6.0f,6.0f), Random.Range(-6.0f,6.0f)));
             
-        footballRbody.velocity = new Vector3(ballHorizSpeed, ballVertSpeed_grav, ballVertSpeed);
+        footballRbody.velocity = new Vector3(ballSpeedX, ballVertSpeed_grav, ballSpeedZ);
 
         //mark which team touched the ball
         whoTouchedIt();
