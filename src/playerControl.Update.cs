@@ -1026,19 +1026,19 @@ public partial class playerControl : MonoBehaviour {
 		if (canReachBall) {
 			timeTilCatch ();
 		}
-		// Only defenders on non-kick plays choose and start catch jumps here; 100 for time and
+		// Only defenders on non-kick plays choose and start catch jumps here; 100 for distance and
 		// height means no jump is chosen without a reachable ball.
 		if (!jumping && !isOffense && !isKick) {
-			float targContTime = 100;
+			float targContDist = 100;
 			float yGain = 100; //height of leap
 			if (canReachBall) {
 				yGain = myCatchHeight (timeUntilCatch);
-				targContTime = Vector3.Distance (targetPosition, transform.position);
+				targContDist = Vector3.Distance (targetPosition, transform.position);
 			}
 			if (!startJump) {
 				// No jump is picked within 2 units of the sideline or far end zone.
 				if (canReachBall && Mathf.Abs(targetPosition.x) < sidelineX - 2 && Mathf.Abs(targetPosition.z) < farendzoneZ - 2) {
-					jumpIndex = setJumpIndex (yGain, targContTime);
+					jumpIndex = setJumpIndex (yGain, targContDist);
 				}
 				if (jumpIndex != 0) {
 					float maxAllowTime = 10;
