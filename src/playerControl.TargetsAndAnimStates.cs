@@ -1165,8 +1165,8 @@ public partial class playerControl : MonoBehaviour {
 						res = new Vector3(ballCatchPosition.x + 0.15f * (footballTransform.position.x - transform.position.x), 0.1f, ballCatchPosition.z - 0.5f);
 					}
 				} else {
-					// A defender who is neither a corner nor able to reach the ball gets the zero
-					// vector.
+					// A defender with no pass defence skill aims at the catch point itself. One who
+					// is neither a corner nor able to reach the ball gets the zero vector.
 					res = ballCatchPosition;
 				}
             }
