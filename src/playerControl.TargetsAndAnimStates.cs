@@ -559,7 +559,7 @@ public partial class playerControl : MonoBehaviour {
 			}
 		}
 		
-        posSum /= (float)numPosCounted;
+        posSum /= numPosCounted;
 
         Vector3 extraOff = Vector3.zero;
 

@@ -860,16 +860,16 @@ public partial class playerControl : MonoBehaviour {
 	}
 
 	public void skillsIntToFloat(){
-		passAccuracySkill_fl = (float)passAccuracySkill;
-		passPowSkill_fl = (float)passPowSkill;
-		passiqSkill_fl = (float)passiqSkill;
-		receiveSkill_fl = (float)receiveSkill;
-		passDefenseSkill_fl = (float)passDefenseSkill;
-		defLineSkill_fl = (float)defLineSkill;
-		offLineSkill_fl = (float)offLineSkill;
-		tackleSkill_fl = (float)tackleSkill;
-		rushingSkill_fl = (float)rushingSkill;
-		kickingSkill_fl = (float)kickingSkill;
+		passAccuracySkill_fl = passAccuracySkill;
+		passPowSkill_fl = passPowSkill;
+		passiqSkill_fl = passiqSkill;
+		receiveSkill_fl = receiveSkill;
+		passDefenseSkill_fl = passDefenseSkill;
+		defLineSkill_fl = defLineSkill;
+		offLineSkill_fl = offLineSkill;
+		tackleSkill_fl = tackleSkill;
+		rushingSkill_fl = rushingSkill;
+		kickingSkill_fl = kickingSkill;
 
 		// Each skill is scaled to 0–1 by maxSkillLevel_fl. Example: with a maximum of 100, skill
 		// 75 gives 0.75, and skill 150 clamps to 1.
