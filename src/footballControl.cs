@@ -169,27 +169,27 @@ public class footballControl : MonoBehaviour {
 								else {
 									//determine if conversion attempt
 
-									bool missedFG = false;
-									// isPunt is already handled above, so here missedFG stays
+									bool switchOffense = false;
+									// isPunt is already handled above, so here switchOffense stays
 									// false.
 									if (isPunt) {
-										missedFG = true;
+										switchOffense = true;
 									}
 									if (twoPtConv) {
 										pmScript.pauseClockEvent = false;
 										if (debugOn) {
-											pmScript.whistle("debug: Loose Ball, Out of EndZone, miss 2 pt", false, false, crossedZpos, transform.position.x, false, false, false, false, false, missedFG);
+											pmScript.whistle("debug: Loose Ball, Out of EndZone, miss 2 pt", false, false, crossedZpos, transform.position.x, false, false, false, false, false, switchOffense);
 										}
 										else {
-											pmScript.whistle("Missed 2 pt Conversion", false, false, crossedZpos, transform.position.x, false, false, false, false, false, missedFG);
+											pmScript.whistle("Missed 2 pt Conversion", false, false, crossedZpos, transform.position.x, false, false, false, false, false, switchOffense);
 										}
 									}
 									else {
 										if (debugOn) {
-											pmScript.whistle("debug: Loose Ball, Out of EndZone", false, false, crossedZpos, transform.position.x, false, false, false, false, false, missedFG);
+											pmScript.whistle("debug: Loose Ball, Out of EndZone", false, false, crossedZpos, transform.position.x, false, false, false, false, false, switchOffense);
 										}
 										else {
-											pmScript.whistle("Out of EndZone", false, false, crossedZpos, transform.position.x, false, false, false, false, false, missedFG);
+											pmScript.whistle("Out of EndZone", false, false, crossedZpos, transform.position.x, false, false, false, false, false, switchOffense);
 										}
 									}
 								}
@@ -223,27 +223,27 @@ public class footballControl : MonoBehaviour {
 
 							if (crossingOK) {
 								//normal out of bounds
-								bool missedFG = false;
-								// The last whistle flag carries missedFG; it is set only for
+								bool switchOffense = false;
+								// The last whistle flag is switchOffense; it is set only for
 								// punts.
 								if (isPunt) {
-									missedFG = true;
+									switchOffense = true;
 								}
 								if (twoPtConv) {
 									pmScript.pauseClockEvent = false;
 									if (debugOn) {
-										pmScript.whistle("debug: Loose Ball, Out of Bounds, missed 2pt", false, false, crossedZpos, transform.position.x, false, false, false, false, false, missedFG);
+										pmScript.whistle("debug: Loose Ball, Out of Bounds, missed 2pt", false, false, crossedZpos, transform.position.x, false, false, false, false, false, switchOffense);
 									}
 									else {
-										pmScript.whistle("Missed 2 pt Conversion", false, false, crossedZpos, transform.position.x, false, false, false, false, false, missedFG);
+										pmScript.whistle("Missed 2 pt Conversion", false, false, crossedZpos, transform.position.x, false, false, false, false, false, switchOffense);
 									}
 								}
 								else {
 									if (debugOn) {
-										pmScript.whistle("debug: Loose Ball, Out of Bounds", false, false, crossedZpos, transform.position.x, false, false, false, false, false, missedFG);
+										pmScript.whistle("debug: Loose Ball, Out of Bounds", false, false, crossedZpos, transform.position.x, false, false, false, false, false, switchOffense);
 									}
 									else {
-										pmScript.whistle("Out of Bounds", false, false, crossedZpos, transform.position.x, false, false, false, false, false, missedFG);
+										pmScript.whistle("Out of Bounds", false, false, crossedZpos, transform.position.x, false, false, false, false, false, switchOffense);
 									}
 								}
 
