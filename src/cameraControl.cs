@@ -11,7 +11,7 @@ public class cameraControl : MonoBehaviour
 	public bool followZ_enabled = true;
 	private float xFollowFactor = 0.85f;
 	private Vector3 velocity;
-	private Vector3 velocity2;
+	private Vector3 rotVelocity;
 	public float zOffset = 7.5f;
 	private float zPosCalc;
 	private float xPosCalc;
@@ -169,7 +169,7 @@ public class cameraControl : MonoBehaviour
 		{
 			//We need find the closest receiver distance
 
-			float dist = cameraTransform.position.z;
+			float cameraZ = cameraTransform.position.z;
 			xAngle = cameraTransform.localEulerAngles.x;
 		
 			// Receiver distance is only recomputed when all three receivers exist; otherwise the
@@ -178,12 +178,12 @@ public class cameraControl : MonoBehaviour
 			{
 				if(isUserOffense)
 				{
-					distToRec = Mathf.Max(receivers[0].position.z - dist, receivers[1].position.z - dist, receivers[2].position.z - dist);
+					distToRec = Mathf.Max(receivers[0].position.z - cameraZ, receivers[1].position.z - cameraZ, receivers[2].position.z - cameraZ);
 					
 				}
 				else
 				{
-					distToRec = Mathf.Max(dist - receivers[0].position.z, dist - receivers[1].position.z, dist - receivers[2].position.z);
+					distToRec = Mathf.Max(cameraZ - receivers[0].position.z, cameraZ - receivers[1].position.z, cameraZ - receivers[2].position.z);
 				}
 			}
 
@@ -225,8 +225,8 @@ public class cameraControl : MonoBehaviour
 		}
 
 		//Rotate after the LOS
-		float xRot = Mathf.SmoothDampAngle(cameraTransform.localEulerAngles.x, xAngle, ref velocity2.x, smoothTimeCam);
-		float yRot = Mathf.SmoothDampAngle(cameraTransform.localEulerAngles.y, yAngle, ref velocity2.y, smoothRotTime);
+		float xRot = Mathf.SmoothDampAngle(cameraTransform.localEulerAngles.x, xAngle, ref rotVelocity.x, smoothTimeCam);
+		float yRot = Mathf.SmoothDampAngle(cameraTransform.localEulerAngles.y, yAngle, ref rotVelocity.y, smoothRotTime);
 
 		cameraTransform.localEulerAngles = new Vector3(xRot, yRot, 0f);
 
