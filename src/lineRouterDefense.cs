@@ -109,8 +109,8 @@ public class lineRouterDefense : MonoBehaviour {
 						lr.SetPosition(1, temp);
 					}
 					else if (zone) {
-						// isDebug is forced false, so the zone is always a flat bar: length and
-						// width both 0.5 × 15 × 0.35 = 2.625 with the defaults.
+						// isDebug is forced false, so the zone is always a flat bar: width
+						// 0.5 × 15 × 0.35 = 2.625 with the defaults, and length twice that.
 						isDebug = false;
 						if (!isDebug) {
 							lr.startWidth = 0.5f * zoneSize * displayZonePerc;
