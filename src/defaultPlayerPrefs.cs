@@ -69,7 +69,7 @@ public class defaultPlayerPrefs : MonoBehaviour {
 		}
 
 		int backButtonQuit=PlayerPrefs.GetInt("backButtonQuit");
-		// Any value outside 0 and 1, including a missing key read as 0, is kept to 0 or 1.
+		// Any value other than 0 or 1 is reset to 0; a missing key reads 0.
 		if(backButtonQuit!=0&&backButtonQuit!=1){
 			PlayerPrefs.SetInt("backButtonQuit",0);
 		}
@@ -319,10 +319,9 @@ public class defaultPlayerPrefs : MonoBehaviour {
 	//helper that does the multiplication
 	private void refactor(string key,float ratio){
 		int v=PlayerPrefs.GetInt(key);
-		float f=v;
 
 		// RoundToInt rounds halves to even, so 2.5 becomes 2 and 3.5 becomes 4.
-		PlayerPrefs.SetInt(key,Mathf.RoundToInt(f*ratio));
+		PlayerPrefs.SetInt(key,Mathf.RoundToInt(v*ratio));
 		print(key+" new level = "+PlayerPrefs.GetInt(key));
 	}
 

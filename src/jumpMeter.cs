@@ -55,8 +55,7 @@ public class jumpMeter : MonoBehaviour {
 			// Example: 3.4 units rounds to 3 and gives 300 points.
 			points = 100 * Mathf.RoundToInt(distD);
 
-			string pts = plus + points.ToString();
-			label.SetText(pts);
+			label.SetText(plus + points.ToString());
 		}
 	}
 
@@ -88,7 +87,7 @@ public class jumpMeter : MonoBehaviour {
 		line.endWidth = lr_width;
 		line.sortingOrder = -10;
 		line.SetPosition(0, startPos);
-		line.SetPosition(1, startPos + new Vector3(0.0f, 0.0f, 0.0f));
+		line.SetPosition(1, startPos);
 
 		//ENABLE LR END
 		end.enabled = true;

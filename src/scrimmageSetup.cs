@@ -31,9 +31,7 @@ public class scrimmageSetup : MonoBehaviour
         
         string chosenName = allTeamNames[aiIndex];
 
-        string msg = "Practice in a scrimmage game against the " + chosenName + ".";
-
-        scrimmageInfoLabel.text = msg;
+        scrimmageInfoLabel.text = "Practice in a scrimmage game against the " + chosenName + ".";
     }
 
     /// <summary>
