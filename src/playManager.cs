@@ -1436,7 +1436,7 @@ public class playManager : MonoBehaviour
 				isKeeper = true;
 			} // end of if
 
-			int runPlayToActivate = Mathf.Clamp (playToActivate_off - 0, 0, runPlaysLength - 1);
+			int runPlayToActivate = Mathf.Clamp (playToActivate_off, 0, runPlaysLength - 1);
 			if (runPlays [runPlayToActivate] != null) {
 				selectedPlay_off = runPlays [runPlayToActivate];
 			} else {
@@ -2380,7 +2380,6 @@ public class playManager : MonoBehaviour
 			resetPoints ();
 		} // end of if
 
-		Vector3 endOfSpin = Vector3.zero;
 		if (lastDown == 3) {
 			if (isTeamAoffense) {
 				down3_att_A += 1;
@@ -2534,9 +2533,9 @@ public class playManager : MonoBehaviour
 			forceFirstDown = true;
 			preventDown = true;
 			playClock_on = false;
-			// A missed field goal puts the ball at the defense's 25 (25 yards from midfield on the
-			// kicking team's side, mirrored for team B). When the kick came from inside that spot
-			// the line is left where it was.
+			// A missed field goal gives the defense the ball at its own 25 (25 yards from midfield
+			// in its own half, mirrored for team B). When the kick came from nearer midfield than
+			// that, the line is left where it was.
 			if (!isFG && !isPenalty) {
 				float fg_pos = -25 * mPerYd;
 				if (Mathf.Abs (scrimmageLine.position.z) < (Mathf.Abs (fg_pos))) {
@@ -2853,13 +2852,13 @@ public class playManager : MonoBehaviour
 			gameMenuScript.disableZoomButt ();
 		} // end of if
 
-		bool allowToc = true;
+		bool allowTimeout = true;
 
 
 		if (isKickoff || isTD || xtraKick || twoPtConv || preventTimeouts) {
-			allowToc = false;
+			allowTimeout = false;
 		} // end of if
-		scoreboardScript.allowTimeout = allowToc;
+		scoreboardScript.allowTimeout = allowTimeout;
 
 
 		// The combo multiplier only applies when above 1. resetPoints sets it to 0, which here
@@ -3366,9 +3365,9 @@ public class playManager : MonoBehaviour
 			if (player_i != null) {
 				playerControl playerControlScript = player_i.GetComponent<playerControl> ();
 				if (!playerControlScript.helmetOff) {
-					GameObject playerBody = player_i.transform.Find ("mixamorig:HeadTop_End/helmetV1R1").gameObject;
-					if (playerBody != null) {
-						LODSwitcher lodScript = playerBody.GetComponent<LODSwitcher> ();
+					GameObject helmet = player_i.transform.Find ("mixamorig:HeadTop_End/helmetV1R1").gameObject;
+					if (helmet != null) {
+						LODSwitcher lodScript = helmet.GetComponent<LODSwitcher> ();
 						lodScript.SetLODLevel (level);
 					} // end of if
 				} // end of helmet
@@ -3379,9 +3378,9 @@ public class playManager : MonoBehaviour
 			if (player_i != null) {
 				playerControl playerControlScript = player_i.GetComponent<playerControl> ();
 				if (!playerControlScript.helmetOff) {
-					GameObject playerBody = player_i.transform.Find ("mixamorig:HeadTop_End/helmetV1R1").gameObject;
-					if (playerBody != null) {
-						LODSwitcher lodScript = playerBody.GetComponent<LODSwitcher> ();
+					GameObject helmet = player_i.transform.Find ("mixamorig:HeadTop_End/helmetV1R1").gameObject;
+					if (helmet != null) {
+						LODSwitcher lodScript = helmet.GetComponent<LODSwitcher> ();
 						lodScript.SetLODLevel (level);
 					} // end of if
 				} // end of helmet
@@ -4318,14 +4317,15 @@ public class playManager : MonoBehaviour
 
 
 	/// <summary>
-	/// Half the time the toss result is random. Otherwise the menu decides who receives.
+	/// Half the time the user wins the toss and the menu decides who receives. Otherwise the AI
+	/// wins and who receives is random.
 	/// </summary>
 	void coinToss () {
-		bool randomWon = false;
+		bool userWinsToss = false;
 		if (Random.Range (0f, 1f) > 0.5f) {
-			randomWon = true;
+			userWinsToss = true;
 		}
-		if (!randomWon) {
+		if (!userWinsToss) {
 			if (Random.Range (0f, 1f) > 0.5f) {
 				isTeamAoffense = true;
 			} else {
@@ -4333,7 +4333,7 @@ public class playManager : MonoBehaviour
 			} // end of if else
 		} // end of if else
 
-		gameMenuScript.coinToss (randomWon, userTeamName, aiTeamName);
+		gameMenuScript.coinToss (userWinsToss, userTeamName, aiTeamName);
 		disablePlayClocks ();
 	} // end of coinToss
 
@@ -4535,7 +4535,7 @@ public class playManager : MonoBehaviour
 			disableNet ();
 
 			// After a kick, learning is skipped for this play. After other turnovers the tracking
-			// credits the penalty to the play that lost the ball.
+			// marks the AI's play with the turnover.
 			if (isKick) {
 				ignoreTracking = true;
 				isKick = false;
@@ -4766,7 +4766,8 @@ public class playManager : MonoBehaviour
 	/// <summary>
 	/// Records the finished play in fixed-size ring buffers that the AI's play choice learns from.
 	/// The index wraps at learnCount_off or learnCount_def, so the arrays must be at least that
-	/// long. A turnover is stored as -20 yards to penalise the play.
+	/// long. A turnover is stored as -20 yards: the worst mark for an offensive play, the best
+	/// for a defensive one.
 	/// </summary>
 	private void playTracking (bool was_offense) {
 		if (wasTurnover) {
