@@ -244,11 +244,11 @@ public partial class playerControl : MonoBehaviour {
     }
 
     /// <summary>
-    /// Offsets the character's position by its velocity scaled by both dist and ballTimeInAirGoal,
+    /// Offsets the character's position by its velocity scaled by both leadTime and ballTimeInAirGoal,
     /// then lifts it by goalHeight to give the pass target.
     /// </summary>
-    Vector3 getThrowInFront(Vector3 charPos, Vector3 charVelocity, float dist, float timeTil, float goalHeight) {
-        Vector3 closeTarget = new Vector3(charVelocity.x * dist, 0.0f, charVelocity.z * dist);
+    Vector3 getThrowInFront(Vector3 charPos, Vector3 charVelocity, float leadTime, float timeTil, float goalHeight) {
+        Vector3 closeTarget = new Vector3(charVelocity.x * leadTime, 0.0f, charVelocity.z * leadTime);
         Vector3 farTarget = new Vector3(charVelocity.x * ballTimeInAirGoal, 0.0f, charVelocity.z * ballTimeInAirGoal);
         Vector3 passPosition = new Vector3(charPos.x, charPos.y + goalHeight, charPos.z);
         passPosition += farTarget;

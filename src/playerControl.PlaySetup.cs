@@ -145,8 +145,9 @@ public partial class playerControl : MonoBehaviour {
 	} // end waypoints defs
 	
 	/// <summary>
-	/// Places the player on the field before the snap. All players except offensive slots 2-6 and
-	/// kick plays are placed relative to the football or a target, not to their first waypoint.
+	/// Places the player on the field before the snap. Offensive slots 2-6, kick plays and
+	/// defenders other than corners stand on their first waypoint; the other offensive slots are
+	/// placed relative to the football, and corners on their target's x.
 	/// </summary>
 	public void startingPosition(){
 		float rScale = 1f; // need to adjust the starting positions of the receivers for diffLimit
@@ -385,8 +386,8 @@ public partial class playerControl : MonoBehaviour {
 		// There are two ways to reach the ball. The first is to reach the point of catch before
 		// the ball gets there, and below the jump limit. The second is to reach the landing spot
 		// within the full flight time.
-		if((deltaDistPos < speedBoost * maxSpeed * timeUntilCatch * 1f && catchDeltaHeight < jumpHeightMax) || 
-			Vector3.Distance(transform.position, ball_land) < speedBoost * maxSpeed * passTime * 1f){ // step 4 -- extended so if you can reach xPos, but will catch below, then can reach below then
+		if((deltaDistPos < speedBoost * maxSpeed * timeUntilCatch && catchDeltaHeight < jumpHeightMax) || 
+			Vector3.Distance(transform.position, ball_land) < speedBoost * maxSpeed * passTime){ // step 4 -- extended so if you can reach xPos, but will catch below, then can reach below then
 	
 			canReachBall = true;
 			holdPosition = false;
@@ -604,7 +605,7 @@ public partial class playerControl : MonoBehaviour {
 		if(isUserTeam){
 			kickScript.pauseMeters = true;
 		} else {
-			get_ai_punt_target(); // script in AIpunt class
+			get_ai_punt_target();
 		}
 		
 		anim.SetFloat(facingParameter, angToKick);
@@ -622,7 +623,7 @@ public partial class playerControl : MonoBehaviour {
 		if(isUserTeam){
 			kickScript.pauseMeters = true;
 		} else {
-			get_ai_fg_target(); // script in AIfg class
+			get_ai_fg_target();
 		}
 		
 		anim.SetFloat(facingParameter, angToKick);

@@ -163,9 +163,9 @@ public partial class playerControl : MonoBehaviour {
 											// the line gives an x weight of 0.5. cov_qb_weight is
 											// the floor.
 											X = Mathf.Lerp(qbPos.x + x, targetPosition.x, Mathf.Clamp(distQB / 20f, cov_qb_weight, 1f));
-											// z reaches the full zone target six times sooner than
-											// x. A QB 6 or more behind the line leaves z entirely
-											// at the zone value.
+											// z reaches the full zone target at a QB depth of 6, x
+											// only at 20. A QB 6 or more behind the line leaves z
+											// entirely at the zone value.
 											Z = Mathf.Lerp(qbPos.z + z, targetPosition.z, Mathf.Clamp(distQB / 6f , cov_qb_weight, 1f));
 											targetPosition = new Vector3(X, targetPosition.y, Z);
 										}
@@ -415,10 +415,10 @@ public partial class playerControl : MonoBehaviour {
     private Vector3 calcMan2ManOffet() {
         float offsetLength = 0f;
 
-        Vector3 dirToMe = Vector3.Normalize(targetPlayerTrans.position - footballTransform.position);
+        Vector3 ballToTarget = Vector3.Normalize(targetPlayerTrans.position - footballTransform.position);
 
-        float minRand1 = 0f;
-        float minRand2 = 0f;
+        float lengthMin = 0f;
+        float lengthMax = 0f;
 
         float easyMin = 0f;
         float easyMax = 0f;
@@ -475,15 +475,13 @@ public partial class playerControl : MonoBehaviour {
         
         // Pass defence skill blends each bound. Example: level 0, CPU team, skill 0.5 gives a
         // range of -0.25 to 1.8. Random.Range accepts the bounds in either order.
-        minRand1 = Mathf.Lerp(easyMin, easyMax, passDefenseSkill_pct);
-        minRand2 = Mathf.Lerp(hardMin, hardMax, passDefenseSkill_pct);
+        lengthMin = Mathf.Lerp(easyMin, easyMax, passDefenseSkill_pct);
+        lengthMax = Mathf.Lerp(hardMin, hardMax, passDefenseSkill_pct);
 
-        offsetLength = UnityEngine.Random.Range(minRand1, minRand2);
-
-        Vector3 newCoverageOffset = dirToMe * offsetLength;
+        offsetLength = UnityEngine.Random.Range(lengthMin, lengthMax);
 
         // The field is updated here, as well as through the return value.
-        coverageOffset = newCoverageOffset;
+        coverageOffset = ballToTarget * offsetLength;
 
         return coverageOffset;
     }
@@ -493,9 +491,9 @@ public partial class playerControl : MonoBehaviour {
     /// zoneSize of it. The anchor always counts, so the divisor is never zero.
     /// </summary>
     private Vector3 calcZoneThreatsPos() {
-        Vector3 res = waypoints[(numWaypoints - 1)].position;
+        Vector3 zoneAnchor = waypoints[(numWaypoints - 1)].position;
 
-        Vector3 posSum = res;
+        Vector3 posSum = zoneAnchor;
 
         int numPosCounted = 1;
 
@@ -503,9 +501,9 @@ public partial class playerControl : MonoBehaviour {
         // attacking direction and deeper than his current target.
         float deepestZ = 0f;
 
-		float targetDistZ = 0f;
+		float targetZ = 0f;
 		if (targetPlayerTrans != null) {
-			targetDistZ = targetPlayerTrans.position.z;
+			targetZ = targetPlayerTrans.position.z;
 		}
 
 		// Offensive slots 1 to 6 are scanned. positionsA/B and playersA are offset by one, so slot
@@ -517,7 +515,7 @@ public partial class playerControl : MonoBehaviour {
 			} else {
 				thisPos = playManagerScript.positionsA [i];
 			}
-			if (Vector3.Distance (res, thisPos) < 0.5f * zoneSize) {
+			if (Vector3.Distance (zoneAnchor, thisPos) < 0.5f * zoneSize) {
 				numPosCounted++;
 				posSum += thisPos;
 
@@ -526,7 +524,7 @@ public partial class playerControl : MonoBehaviour {
 						if (thisPos.z > deepestZ) {
 							deepestZ = thisPos.z;
 
-							if (deepestZ > targetDistZ) {
+							if (deepestZ > targetZ) {
 								targetPlayerIndex = i;
 								targetPlayer = playManagerScript.playersA[(targetPlayerIndex - 1)];
 								targetPlayerTrans = targetPlayer.transform;
@@ -536,7 +534,7 @@ public partial class playerControl : MonoBehaviour {
 						if (thisPos.z < deepestZ) {
 							deepestZ = thisPos.z;
 
-							if (deepestZ < targetDistZ) {
+							if (deepestZ < targetZ) {
 								targetPlayerIndex = i;
 								targetPlayer = playManagerScript.playersB[(targetPlayerIndex - 1)];
 								targetPlayerTrans = targetPlayer.transform;

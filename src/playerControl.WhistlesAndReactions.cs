@@ -228,8 +228,8 @@ public partial class playerControl : MonoBehaviour {
 		}
 		//adjust tackle based on where the ball carrier is in relation to target player
 		bool diveChance = false;
-		// The user team's carrier counts as in front when it is more than 0.25 ahead in +z, the AI
-		// team's when it is more than 0.25 ahead in -z.
+		// For a user-team tackler the carrier counts as in front when it is more than 0.25 ahead in
+		// +z, for an AI tackler when it is more than 0.25 ahead in -z.
 		if (isUserTeam) {
 			if (transform.position.z - targetPlayerTrans.position.z < -0.25f) { //carrier in front
 				diveChance = true;
@@ -908,7 +908,7 @@ public partial class playerControl : MonoBehaviour {
 	}
 
 	private void get_qb_avoids(){
-		// nearestOpponent returns indices where 0 is the QB. playersA has no QB slot, hence the
+		// nearestOpponent returns a 1-based slot (1 is the QB) and playersA is 0-based, hence the
 		// -1.
 		int targIndex = nearestOpponent (transform.position, false, 0, false);  //here players standP indicies
 		int targIndex2 = nearestOpponent (transform.position, true, targIndex, false);
@@ -933,8 +933,7 @@ public partial class playerControl : MonoBehaviour {
 		if (!recScript.useWaypoints) {
 			not_waypoint_user = true;
 		}
-		bool req_end_route = recScript.requireFinal_wp;
-		if (req_end_route) {
+		if (recScript.requireFinal_wp) {
 			if (not_waypoint_user) {  //rec was interrupted by stiff-arm
 				isWpDone = true;
 			}
@@ -1037,7 +1036,7 @@ public partial class playerControl : MonoBehaviour {
 				// release as the defender is farther off.
 				float throwHeight = Mathf.Lerp(Mathf.Clamp (0.8f * distTargetUpdate + releaseHeight, 3f, 35f), 3f + releaseHeight, distDefQ / (0.5f * distTargetUpdate)); //release height is QB position height
 				// √(2h/9.81) is the fall time from height h, and 1.1 adds the drag allowance.
-				airT = (interceptAfterDrag) * (1f * Mathf.Sqrt (2f * throwHeight / 9.81f));  //very high arc throw
+				airT = interceptAfterDrag * Mathf.Sqrt (2f * throwHeight / 9.81f);  //very high arc throw
 				if (!getOpenRec) {
 					target = getThrowInFront (rec, recVelocity, 0.06f, airT, releaseHeight);  //recVelocity is actual, not estimated here
 				} else {
