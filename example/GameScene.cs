@@ -488,7 +488,7 @@ public static class GameScene
 	/// A defence or kick defence, set on the line: pi1 and pi6 safeties in zones, pi2 on the tight
 	/// end, pi3 and pi4 corners, pi5 the middle linebacker (blitzing in 202, 205 and 207, else on the
 	/// runner), pi7-pi11 the line. Corners play zones in 203, 204 and 206 and man otherwise. Kick
-	/// defences hold everyone in zones, with pi1 deep as the returner.
+	/// defences hold everyone in zones, with pi1 deep as the returner (at 8 against a field goal).
 	/// </summary>
 	static GameObject AddDefense(string name, int number)
 	{

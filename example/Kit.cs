@@ -54,10 +54,10 @@ public static class Kit
 	public static void Drag(float dx)
 	{
 		Input.mousePosition = new Vector3(960f, 540f, 0f);
-		Input.mouseDown = true; Input.mouseHeld = true;
+		Input.mouseDown = true;
 		Engine.Frame();
 		Input.mousePosition = new Vector3(960f + dx, 540f, 0f);
-		Input.mouseHeld = false; Input.mouseUp = true;
+		Input.mouseUp = true;
 		Engine.Frame();
 	}
 }

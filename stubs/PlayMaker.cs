@@ -15,7 +15,6 @@ namespace HutongGames.PlayMaker
 
 	public class FsmVar<T> { public T Value; }
 	public class FsmFloat : FsmVar<float> { }
-	public class FsmInt : FsmVar<int> { }
 	public class FsmBool : FsmVar<bool> { }
 	public class FsmString : FsmVar<string> { }
 	public class FsmColor : FsmVar<Color> { }
@@ -29,7 +28,6 @@ namespace HutongGames.PlayMaker
 			return (T)v;
 		}
 		public FsmFloat GetFsmFloat(string name) { return Get<FsmFloat>(name); }
-		public FsmInt GetFsmInt(string name) { return Get<FsmInt>(name); }
 		public FsmBool GetFsmBool(string name) { return Get<FsmBool>(name); }
 		public FsmString GetFsmString(string name) { return Get<FsmString>(name); }
 		public FsmColor GetFsmColor(string name) { return Get<FsmColor>(name); }
@@ -38,7 +36,6 @@ namespace HutongGames.PlayMaker
 
 public class PlayMakerFSM : MonoBehaviour
 {
-	public string FsmName = "FSM";
 	public Fsm Fsm = new Fsm();
 	public FsmVariables FsmVariables = new FsmVariables();
 

@@ -12,7 +12,6 @@ namespace UnityEngine.UI
 	public class Image : Graphic
 	{
 		public float fillAmount = 1f;
-		public Sprite sprite;
 	}
 
 	public class Selectable : Behaviour

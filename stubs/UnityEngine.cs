@@ -164,7 +164,6 @@ namespace UnityEngine
 		public T[] GetComponents<T>() { return components.OfType<T>().ToArray(); }
 		public T GetComponentInChildren<T>() { return transform.GetComponentInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return transform.GetComponentsInChildren<T>(includeInactive); }
-		public bool CompareTag(string t) { return tag == t; }
 
 		public void SendMessage(string methodName, object value = null)
 		{
@@ -176,8 +175,6 @@ namespace UnityEngine
 			foreach (var go in Engine.all) if (!go.destroyed && go.tag == tag && go.activeInHierarchy) return go;
 			return null;
 		}
-		public static GameObject FindGameObjectWithTag(string tag) { return FindWithTag(tag); }
-		public static GameObject[] FindGameObjectsWithTag(string tag) { return Engine.all.Where(g => !g.destroyed && g.tag == tag && g.activeInHierarchy).ToArray(); }
 		public static GameObject Find(string name) { return Engine.all.FirstOrDefault(g => !g.destroyed && g.name == name && g.activeInHierarchy); }
 
 		internal void DestroyTree()
@@ -224,7 +221,6 @@ namespace UnityEngine
 		public T[] GetComponents<T>() { return gameObjectValue.GetComponents<T>(); }
 		public T GetComponentInChildren<T>() { return transform.FindInChildren<T>(false).FirstOrDefault(); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return transform.FindInChildren<T>(includeInactive).ToArray(); }
-		public bool CompareTag(string t) { return tag == t; }
 		public void SendMessage(string methodName, object value = null) { gameObjectValue.SendMessage(methodName, value); }
 
 		internal Component Clone() { var c = (Component)MemberwiseClone(); c.OnCloned(); return c; }
@@ -244,30 +240,18 @@ namespace UnityEngine
 	public class Behaviour : Component
 	{
 		public bool enabled = true;
-		public bool isActiveAndEnabled { get { return enabled && gameObject.activeInHierarchy; } }
 	}
 
 	public class Coroutine
 	{
 		internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
 		internal bool done;
-		internal float wait;
 	}
-
-	public class YieldInstruction { }
-	public class WaitForSeconds : YieldInstruction
-	{
-		internal float seconds;
-		public WaitForSeconds(float seconds) { this.seconds = seconds; }
-	}
-	public class WaitForEndOfFrame : YieldInstruction { }
 
 	public class MonoBehaviour : Behaviour
 	{
 		internal bool awakePending, awoken, started;
 		internal readonly List<Coroutine> coroutines = new List<Coroutine>();
-
-		internal override void OnCloned() { }
 
 		internal bool Runs { get { return awoken && enabled && !destroyed && gameObject.activeInHierarchy; } }
 
@@ -309,14 +293,12 @@ namespace UnityEngine
 
 		public Coroutine StartCoroutine(string methodName) { return Call(methodName) is IEnumerator ? coroutines.LastOrDefault() : null; }
 		public void StopAllCoroutines() { foreach (var c in coroutines) c.done = true; coroutines.Clear(); }
-		public void StopCoroutine(Coroutine co) { if (co != null) { co.done = true; coroutines.Remove(co); } }
 
 		internal void StepCoroutines()
 		{
 			foreach (var co in coroutines.ToArray())
 			{
 				if (co.done) { coroutines.Remove(co); continue; }
-				if (co.wait > 0f) { co.wait -= Time.deltaTime; if (co.wait > 0f) continue; }
 				if (co.stack.Peek().Current is Coroutine inner && !inner.done) continue;
 				Advance(co);
 			}
@@ -331,7 +313,6 @@ namespace UnityEngine
 				if (!top.MoveNext()) { co.stack.Pop(); continue; }
 				var y = top.Current;
 				if (y is IEnumerator nested) { co.stack.Push(nested); continue; }
-				if (y is WaitForSeconds w) co.wait = w.seconds;
 				if (y is Coroutine inner && inner.done) continue;
 				return;
 			}
@@ -527,15 +508,12 @@ namespace UnityEngine
 		public static float Max(float a, float b) { return a > b ? a : b; }
 		public static int Max(int a, int b) { return a > b ? a : b; }
 		public static float Max(params float[] values) { float m = values[0]; foreach (float v in values) m = Max(m, v); return m; }
-		public static float Min(float a, float b) { return a < b ? a : b; }
-		public static int Min(int a, int b) { return a < b ? a : b; }
 		public static float Sin(float f) { return (float)Math.Sin(f); }
 		public static float Cos(float f) { return (float)Math.Cos(f); }
 		public static float Sqrt(float f) { return (float)Math.Sqrt(f); }
 		public static float Pow(float f, float p) { return (float)Math.Pow(f, p); }
 		public static float Round(float f) { return (float)Math.Round(f, MidpointRounding.ToEven); }
 		public static int RoundToInt(float f) { return (int)Math.Round(f, MidpointRounding.ToEven); }
-		public static int FloorToInt(float f) { return (int)Math.Floor(f); }
 
 		public static float SmoothDamp(float current, float target, ref float currentVelocity, float smoothTime)
 		{
@@ -563,7 +541,7 @@ namespace UnityEngine
 		}
 	}
 
-	/// <summary>Seeded from the host; Range(int, int) excludes max, Range(float, float) includes it.</summary>
+	/// <summary>Seeded from the host; Range(int, int) excludes max, Range(float, float) gives min up to max.</summary>
 	public static class Random
 	{
 		static System.Random rng = new System.Random(1);
@@ -585,8 +563,7 @@ namespace UnityEngine
 	{
 		/// <summary>The game's log lines go here; the host may print them.</summary>
 		public static readonly List<string> lines = new List<string>();
-		public static bool echo;
-		public static void Log(object message) { lines.Add(message?.ToString()); if (echo) Console.WriteLine("  [log] " + message); }
+		public static void Log(object message) { lines.Add(message?.ToString()); }
 		public static void LogWarning(object message) { Log(message); }
 	}
 
@@ -622,16 +599,15 @@ namespace UnityEngine
 	{
 		public static readonly HashSet<KeyCode> keysUp = new HashSet<KeyCode>();
 		public static Vector3 mousePosition;
-		public static bool mouseDown, mouseHeld, mouseUp;
+		public static bool mouseDown, mouseUp;
 		public static readonly List<Touch> touches = new List<Touch>();
 		public static int touchCount { get { return touches.Count; } }
 		public static Touch GetTouch(int i) { return touches[i]; }
 		public static bool GetKeyUp(KeyCode key) { return keysUp.Contains(key); }
 		public static bool GetMouseButtonDown(int b) { return b == 0 && mouseDown; }
-		public static bool GetMouseButton(int b) { return b == 0 && mouseHeld; }
 		public static bool GetMouseButtonUp(int b) { return b == 0 && mouseUp; }
 		internal static void EndFrame() { keysUp.Clear(); mouseDown = false; mouseUp = false; }
-		internal static void Reset() { EndFrame(); mouseHeld = false; touches.Clear(); mousePosition = Vector3.zero; }
+		internal static void Reset() { EndFrame(); touches.Clear(); mousePosition = Vector3.zero; }
 	}
 
 	public static class Screen
@@ -669,7 +645,6 @@ namespace UnityEngine
 
 		public Transform parent { get { return parentValue; } set { SetParent(value); } }
 		public Transform root { get { var t = this; while (t.parentValue != null) t = t.parentValue; return t; } }
-		public int childCount { get { return children.Count; } }
 
 		public void SetParent(Transform p) { SetParent(p, true); }
 		public void SetParent(Transform p, bool worldPositionStays)
@@ -701,8 +676,6 @@ namespace UnityEngine
 		public void LookAt(Transform target) { var d = target.position - position; if (d.sqrMagnitude > 0f) rotation = Quaternion.LookRotation(d); }
 		public void Rotate(float x, float y, float z) { localRotation = localRotation * Quaternion.Euler(x, y, z); }
 
-		public Transform GetChild(int i) { return children[i]; }
-
 		/// <summary>Finds a child by name, or a path of names joined by '/'.</summary>
 		public Transform Find(string path)
 		{
@@ -732,7 +705,6 @@ namespace UnityEngine
 
 	public class RectTransform : Transform
 	{
-		public Vector2 anchoredPosition;
 		public Vector2 sizeDelta;
 	}
 }
@@ -744,8 +716,7 @@ namespace UnityEngine
 		public static Camera main;
 		public float fieldOfView = 60f;
 		public Color backgroundColor;
-		public Ray ScreenPointToRay(Vector3 p) { return new Ray(transform.position, forward(p)); }
-		Vector3 forward(Vector3 p) { return transform.forward; }
+		public Ray ScreenPointToRay(Vector3 p) { return new Ray(transform.position, transform.forward); }
 	}
 
 	public class Light : Behaviour
@@ -754,13 +725,10 @@ namespace UnityEngine
 		public Color color = Color.white;
 	}
 
-	public class AudioClip : Object { }
-
 	/// <summary>Keeps volume, clip and play or pause state; no sound.</summary>
 	public class AudioSource : Behaviour
 	{
 		public float volume = 1f;
-		public AudioClip clip;
 		public bool loop;
 		public bool isPlaying;
 		public bool isPaused;
@@ -787,20 +755,15 @@ namespace UnityEngine
 		}
 	}
 
-	public enum ForceMode { Force, Impulse, VelocityChange, Acceleration }
-
 	/// <summary>Keeps its values; it does not move.</summary>
 	public class Rigidbody : Component
 	{
 		public bool isKinematic;
-		public bool useGravity = true;
 		public Vector3 velocity;
 		public Vector3 angularVelocity;
 		public float maxAngularVelocity = 7f;
-		public float mass = 1f;
 		public float drag, angularDrag, sleepThreshold = 0.005f;
 		public void AddRelativeTorque(Vector3 torque) { angularVelocity = angularVelocity + torque; }
-		public void AddForce(Vector3 force) { velocity = velocity + force / mass; }
 	}
 
 	public class Collider : Component
@@ -813,7 +776,7 @@ namespace UnityEngine
 	public class SphereCollider : Collider { public float radius = 0.5f; }
 	public class CapsuleCollider : Collider { public float radius = 0.5f; public float height = 2f; }
 
-	/// <summary>Move only adds the motion to the position; there are no contacts.</summary>
+	/// <summary>Keeps its values; there are no contacts.</summary>
 	public class CharacterController : Collider
 	{
 		public Vector3 velocity;
@@ -821,8 +784,6 @@ namespace UnityEngine
 		public float height = 2f;
 		public Vector3 center;
 		public float skinWidth = 0.08f;
-		public bool Move(Vector3 motion) { transform.position = transform.position + motion; velocity = Time.deltaTime > 0f ? motion / Time.deltaTime : Vector3.zero; return true; }
-		public bool SimpleMove(Vector3 speed) { return Move(speed * Time.deltaTime); }
 	}
 
 	public class Collision
@@ -866,8 +827,6 @@ namespace UnityEngine
 	}
 
 	public class Texture : Object { }
-	public class Texture2D : Texture { public Texture2D(int w, int h) { } }
-	public class Sprite : Object { }
 
 	public class Material : Object
 	{
@@ -894,11 +853,10 @@ namespace UnityEngine
 		public Material sharedMaterial { get { return material; } set { material = value; } }
 		public int sortingOrder;
 		public bool isVisible = true;
-		public bool receiveShadows;
 	}
 	public class MeshRenderer : Renderer { }
 	public class SkinnedMeshRenderer : Renderer { }
-	public class SpriteRenderer : Renderer { public Color color = Color.white; public Sprite sprite; }
+	public class SpriteRenderer : Renderer { public Color color = Color.white; }
 
 	/// <summary>Keeps its points.</summary>
 	public class LineRenderer : Renderer
@@ -911,15 +869,13 @@ namespace UnityEngine
 		public int positionCount { get { return points.Length; } set { Array.Resize(ref points, value); } }
 		public void SetPosition(int i, Vector3 p) { if (i >= points.Length) Array.Resize(ref points, i + 1); points[i] = p; }
 		public Vector3 GetPosition(int i) { return points[i]; }
-		public void SetVertexCount(int n) { positionCount = n; }
-		public void SetWidth(float a, float b) { startWidth = a; endWidth = b; }
 		internal override void OnCloned() { points = (Vector3[])points.Clone(); }
 	}
 
 	public enum HumanBodyBones { Hips, Spine, Chest, Head }
 
-	public struct AnimatorStateInfo { public float normalizedTime; public int fullPathHash; public bool IsName(string n) { return false; } }
-	public struct AnimatorTransitionInfo { public int nameHash; public int userNameHash; public float normalizedTime; public bool IsUserName(string n) { return false; } }
+	public struct AnimatorStateInfo { }
+	public struct AnimatorTransitionInfo { public int nameHash; }
 
 	/// <summary>Keeps its parameters; there is no animation. The host may set a parameter as a curve would.</summary>
 	public class Animator : Behaviour
@@ -927,7 +883,6 @@ namespace UnityEngine
 		public readonly Dictionary<int, object> parameters = new Dictionary<int, object>();
 		public readonly Dictionary<int, float> layerWeights = new Dictionary<int, float>();
 		public float speed = 1f;
-		public bool applyRootMotion;
 		public static int StringToHash(string name) { unchecked { int h = 17; foreach (char c in name) h = h * 31 + c; return h; } }
 		public void SetBool(int id, bool v) { parameters[id] = v; }
 		public void SetBool(string n, bool v) { SetBool(StringToHash(n), v); }
@@ -940,11 +895,7 @@ namespace UnityEngine
 		public float GetFloat(string n) { return GetFloat(StringToHash(n)); }
 		public void SetInteger(int id, int v) { parameters[id] = v; }
 		public void SetInteger(string n, int v) { SetInteger(StringToHash(n), v); }
-		public int GetInteger(int id) { return parameters.TryGetValue(id, out var v) && v is int i ? i : 0; }
-		public void SetTrigger(int id) { parameters[id] = true; }
 		public void SetLayerWeight(int layer, float w) { layerWeights[layer] = w; }
-		public float GetLayerWeight(int layer) { return layerWeights.TryGetValue(layer, out var w) ? w : 0f; }
-		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) { return default(AnimatorStateInfo); }
 		/// <summary>The base layer's current transition: the host sets it where the animation would reach it.</summary>
 		public AnimatorTransitionInfo transition;
 		public AnimatorTransitionInfo GetAnimatorTransitionInfo(int layer) { return transition; }
@@ -953,10 +904,7 @@ namespace UnityEngine
 		public void SetLookAtWeight(float w) { }
 		public void SetLookAtPosition(Vector3 p) { }
 		public void SetBoneLocalRotation(HumanBodyBones b, Quaternion q) { }
-		public Transform GetBoneTransform(HumanBodyBones b) { return null; }
 		public void Play(string state) { }
-		public void Rebind() { parameters.Clear(); }
-		internal override void OnCloned() { }
 	}
 
 	public enum AvatarIKGoal { LeftFoot, RightFoot, LeftHand, RightHand }
@@ -965,11 +913,6 @@ namespace UnityEngine
 	{
 		public static Color ambientLight = Color.white;
 		public static float ambientIntensity = 1f;
-	}
-
-	public static class QualitySettings
-	{
-		public static int vSyncCount;
 	}
 
 	public static class Gizmos
