@@ -25,7 +25,7 @@ public partial class playerControl : MonoBehaviour
 	  {
 	    if(distanceToBall < maxDist)
 	      {
-		// ballRadius steepens the falloff. Carried ball: weight = 1 - 2d/17.5, which reaches 0 at
+		// ballRadius steepens the falloff. Thrown pass: weight = 1 - 2d/17.5, which reaches 0 at
 		// 8.75. Loose ball: weight = 1 - 1.2d/4, which reaches 0 at about 3.33.
 		weight = Mathf.Clamp01(1 - ballRadius*distanceToBall/maxDist);   
 	      }
@@ -134,7 +134,7 @@ public partial class playerControl : MonoBehaviour
 		  }
 		else
 		  {
-		    weight = Mathf.Clamp(1f*pitchTimeCovered, 0f, 1f);
+		    weight = Mathf.Clamp(pitchTimeCovered, 0f, 1f);
 		  }
 	
 		//right hand
@@ -177,7 +177,7 @@ public partial class playerControl : MonoBehaviour
 		  {
 		    //after hand off
 		    weight = Mathf.Clamp(1 - 2*rightHandDist, 0, 1f);
-		    // After the handoff the fade is twice as steep. IK stops once the weight drops below
+		    // After the handoff the fade is 2 per unit, not 0.8. IK stops once the weight drops below
 		    // 0.1, which is about 0.45 units past handoffDist.
 		    if(weight < 0.1f)
 		      {
@@ -1115,28 +1115,28 @@ private void releaseBall()
   
   float lineIntercept = throwPosition.z - (lineSlope*throwPosition.x);
   
-  // Indices 1 to 11 are checked, which matches the index returned by nearestOpponent only if that
-  // index uses the same numbering for the positions arrays.
+  // Slots 1 to 11 of the positions arrays are checked, the same slots nearestOpponent searches,
+  // so i can be compared with closestDefender.
   for(int i = 1; i < 12; i++)
     {
-      Vector3 posIndexer = Vector3.zero;
+      Vector3 oppPos = Vector3.zero;
       
       if(isUserTeam)
 	{
-	  posIndexer = playManagerScript.positionsB[i];
+	  oppPos = playManagerScript.positionsB[i];
 	}
       else
 	{
-	  posIndexer = playManagerScript.positionsA[i];	
+	  oppPos = playManagerScript.positionsA[i];	
 	}
       
       //closest x pos intercept
-      float catchSpotOnLine = Mathf.Abs(posIndexer.x - ((posIndexer.z - lineIntercept)/lineSlope));
+      float catchSpotOnLine = Mathf.Abs(oppPos.x - ((oppPos.z - lineIntercept)/lineSlope));
       
-      float defenderVelThresh = Mathf.Abs(throwPosition.z - posIndexer.z)/ballVel;
+      float timeToDefender = Mathf.Abs(throwPosition.z - oppPos.z)/ballVel;
       float catchBehindBuffer = 0.5f;
       
-      bool qbAhead = false;
+      bool shortOfCatch = false;
       
       
       if(receiverOpen)
@@ -1145,19 +1145,19 @@ private void releaseBall()
       
       if(isUserTeam)
 	{
-	  if(posIndexer.z < catchVector.z - catchBehindBuffer)
-	    qbAhead = true;
+	  if(oppPos.z < catchVector.z - catchBehindBuffer)
+	    shortOfCatch = true;
 	}
       else
 	{
-	  if(posIndexer.z > catchVector.z + catchBehindBuffer)
-	    qbAhead = true;
+	  if(oppPos.z > catchVector.z + catchBehindBuffer)
+	    shortOfCatch = true;
 	}
 
       // All four conditions must hold: the defender is near enough to the line for its speed and
       // the flight time, stands between passer and catch point, is the defender closest to the
       // receiver, and is within 4.5 units of the line.
-      if(catchSpotOnLine < defenderVelThresh*maxSpeed*1.5f && qbAhead && i == closestDefender && catchSpotOnLine < 4.5f)
+      if(catchSpotOnLine < timeToDefender*maxSpeed*1.5f && shortOfCatch && i == closestDefender && catchSpotOnLine < 4.5f)
 	{
 	  //defender in the way, throw higher
 	  float interceptAfterDrag = 1.1f;
@@ -1318,10 +1318,10 @@ private void releaseBall()
   
   football.transform.eulerAngles = new Vector3(0,ballAngle,0);
   
-  float localDisp = 0;
+  float displaceZ = 0;
   
   //z displacement
-  localDisp = throwDestination.z - footballTransform.position.z;
+  displaceZ = throwDestination.z - footballTransform.position.z;
   
   float displaceX = 0;
   
@@ -1336,7 +1336,7 @@ private void releaseBall()
   float newVelX = displaceX/ballTimeInAirGoal;
   //z velocity
   
-  float newVelZ = localDisp/ballTimeInAirGoal;
+  float newVelZ = displaceZ/ballTimeInAirGoal;
   
   //y velocity for projectile
   float extVelY = (-displaceY - (-9.81f*(ballTimeInAirGoal*ballTimeInAirGoal)/2f))/ballTimeInAirGoal;
@@ -1353,11 +1353,9 @@ private void releaseBall()
   footballRbody.maxAngularVelocity = 100f;
   footballRbody.AddRelativeTorque(new Vector3 (0,0,-7f));
   
-  GameObject rHandTrans = rightHandTransform.gameObject;	
-  rHandTrans.GetComponent<Collider>().enabled = false;
+  rightHandTransform.gameObject.GetComponent<Collider>().enabled = false;
   
-  GameObject lHandTrans = leftHandTransform.gameObject;
-  lHandTrans.GetComponent<Collider>().enabled = false;
+  leftHandTransform.gameObject.GetComponent<Collider>().enabled = false;
 
   footballRbody.velocity = new Vector3(newVelX, extVelY, newVelZ); //not normal gravity
 

@@ -180,8 +180,8 @@ public partial class playerControl : MonoBehaviour {
 						playerDirection = (180 - angleToRunTarget) / 90;
 					}
 					if (inputVector.x == 0) {
-						// A pure vertical stick would give 0 here; the small ±0.01 keeps the sign
-						// of the last side but is zeroed again by the 0.05 dead zone below.
+						// A pure vertical stick would give 0 here; it is set to 0.01 instead,
+						// which the 0.05 dead zone below zeroes again.
 						playerDirection = 0.01f;
 					}
 				} else {
@@ -252,10 +252,9 @@ public partial class playerControl : MonoBehaviour {
 									stiffArm = true;
 									stiffArmTimer = 0;
 									int nearest = 0;
-									Vector3 testPos = transform.position;
 									// nearestOpponent's index is used straight into positionsB, so
 									// the stiff arm assumes the opponent is on team B.
-									nearest = nearestOpponent (testPos, false, 0, false);
+									nearest = nearestOpponent (transform.position, false, 0, false);
 									Vector3 nearPos = Vector3.zero;
 									nearPos = playManagerScript.positionsB [nearest];
 									float right = Vector3.Distance (nearPos, rSide.position);
@@ -1211,7 +1210,7 @@ public partial class playerControl : MonoBehaviour {
 									float distToGoalLine = Mathf.Abs((-endZoneZ) - transform.position.z);
 									ai_useStiffTimer += Time.deltaTime;
 									// Every 0.5 seconds the AI rolls whether it may stiff-arm;
-									// once set true, the shown code never clears ai_useStiffArm.
+									// the flag stays set until stiffArm_ai uses and clears it.
 									if (ai_useStiffTimer > 0.5f) { //Roll random to see if I should StiffArm
 										ai_useStiffTimer = 0;
 										float rt_timerRandThresh = 0;

@@ -544,7 +544,7 @@ public partial class playerControl : MonoBehaviour
 		// This is the resting Y for the character: the field's centre, plus half its thickness,
 		// plus the controller's skin width, so the capsule sits on the top surface. For example, a
 		// field at y 0 with scale y 0.1 and skin width 0.08 gives 0.13.
-		setYpos = floorY + fieldHeight/2*1f + myCharControl.skinWidth;
+		setYpos = floorY + fieldHeight/2 + myCharControl.skinWidth;
 		if(moveTarget != null) moveTarget.gameObject.SetActive(false);
 		int debugIndex = PlayerPrefs.GetInt("debuggingIndex");
 		// Debug output turns on only when the saved index is exactly this value. Any other value,
